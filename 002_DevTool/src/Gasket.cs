@@ -339,7 +339,7 @@ class Gasket
         }
         catch
         {
-            ScreenMessageHandler("failure in EnableBelreZaOnlyFeatures()", GASKET_INTERNAL_BUG_STR, (int)GasketMsgType.GMT_FATAL);
+            ScreenMessageHandler("failure in EnableBelreZaOnlyFeatures()", GASKET_INTERNAL_BUG_STR, (int)GasketMsgMake.GMM_FATAL);
         }
         UnLock();
         return rtn;
@@ -392,7 +392,7 @@ class Gasket
         }
         catch
         {
-            ScreenMessageHandler("failure in GetFastTextWin()", GASKET_INTERNAL_BUG_STR, (int)GasketMsgType.GMT_FATAL);
+            ScreenMessageHandler("failure in GetFastTextWin()", GASKET_INTERNAL_BUG_STR, (int)GasketMsgMake.GMM_FATAL);
         }
         UnLock();
         return b;
@@ -421,7 +421,7 @@ class Gasket
         }
         catch
         {
-            ScreenMessageHandler("failure in GetFastTextWin()", GASKET_INTERNAL_BUG_STR, (int)GasketMsgType.GMT_FATAL);
+            ScreenMessageHandler("failure in GetFastTextWin()", GASKET_INTERNAL_BUG_STR, (int)GasketMsgMake.GMM_FATAL);
         }
         UnLock();
         return rtn;
@@ -463,7 +463,7 @@ class Gasket
         }
         catch
         {
-            ScreenMessageHandler("failure in SettingAccess()", GASKET_INTERNAL_BUG_STR, (int)GasketMsgType.GMT_FATAL);
+            ScreenMessageHandler("failure in SettingAccess()", GASKET_INTERNAL_BUG_STR, (int)GasketMsgMake.GMM_FATAL);
         }
         UnLock();
         return rtn;
@@ -490,7 +490,7 @@ class Gasket
         }
         catch
         {
-            ScreenMessageHandler("failure in AddBuildDefine()", GASKET_INTERNAL_BUG_STR, (int)GasketMsgType.GMT_FATAL);
+            ScreenMessageHandler("failure in AddBuildDefine()", GASKET_INTERNAL_BUG_STR, (int)GasketMsgMake.GMM_FATAL);
         }
         UnLock();
         return rtn;
@@ -529,7 +529,7 @@ class Gasket
         }
         catch
         {
-            ScreenMessageHandler("failure in GetSetIdeIsSetting()", GASKET_INTERNAL_BUG_STR, (int)GasketMsgType.GMT_FATAL);
+            ScreenMessageHandler("failure in GetSetIdeIsSetting()", GASKET_INTERNAL_BUG_STR, (int)GasketMsgMake.GMM_FATAL);
         }
 
         UnLock();
@@ -567,7 +567,7 @@ class Gasket
         }
         catch
         {
-            ScreenMessageHandler("failure in SetMessageDisableInfo()", GASKET_INTERNAL_BUG_STR, (int)GasketMsgType.GMT_FATAL);
+            ScreenMessageHandler("failure in SetMessageDisableInfo()", GASKET_INTERNAL_BUG_STR, (int)GasketMsgMake.GMM_FATAL);
         }
 
         UnLock();
@@ -597,7 +597,7 @@ class Gasket
             // value that does not exist.
             if (_res == (int)GasketPassFail.GPF_PASS && 
                 _ide_is_setting > (int)IDE_IS_SETTINGS.IDE_IS_SETTINGS_INVALID && 
-                _ide_is_setting < (int)IDE_IS_SETTINGS.IDE_IS_SETTINGS_COUNT)
+                _ide_is_setting < (int)IDE_IS_SETTINGS.MAX_IDE_IS_SETTING)
             {
                 ideIsSetting = (IDE_IS_SETTINGS) _ide_is_setting;
                 defaultVal = (_default_val != 0);
@@ -605,7 +605,7 @@ class Gasket
         }
         catch
         {
-            ScreenMessageHandler("failure in LookupIdeIsSetting()", GASKET_INTERNAL_BUG_STR, (int)GasketMsgType.GMT_FATAL);
+            ScreenMessageHandler("failure in LookupIdeIsSetting()", GASKET_INTERNAL_BUG_STR, (int)GasketMsgMake.GMM_FATAL);
         }
 
         UnLock();
@@ -645,7 +645,7 @@ class Gasket
         }
         catch
         {
-            ScreenMessageHandler("failure in GetETpuMemSizes()", GASKET_INTERNAL_BUG_STR, (int)GasketMsgType.GMT_FATAL);
+            ScreenMessageHandler("failure in GetETpuMemSizes()", GASKET_INTERNAL_BUG_STR, (int)GasketMsgMake.GMM_FATAL);
         }
         UnLock();
         return rtn;
@@ -677,7 +677,7 @@ class Gasket
         }
         catch
         {
-            ScreenMessageHandler("failure in GetLoadedETpuInfo()", GASKET_INTERNAL_BUG_STR, (int)GasketMsgType.GMT_FATAL);
+            ScreenMessageHandler("failure in GetLoadedETpuInfo()", GASKET_INTERNAL_BUG_STR, (int)GasketMsgMake.GMM_FATAL);
         }
 
         UnLock();
@@ -1687,7 +1687,7 @@ class Gasket
         }
         catch 
         {
-            ScreenMessageHandler("failure in SetHandlers()", GASKET_INTERNAL_BUG_STR, (int)GasketMsgType.GMT_FATAL);
+            ScreenMessageHandler("failure in SetHandlers()", GASKET_INTERNAL_BUG_STR, (int)GasketMsgMake.GMM_FATAL);
         }
 
 		UnLock();
@@ -1715,7 +1715,7 @@ class Gasket
         }
         catch 
         {
-            ScreenMessageHandler("failure in Message()", GASKET_INTERNAL_BUG_STR, (int)GasketMsgType.GMT_FATAL);
+            ScreenMessageHandler("failure in Message()", GASKET_INTERNAL_BUG_STR, (int)GasketMsgMake.GMM_FATAL);
         }
 
         UnLock();
@@ -1785,7 +1785,7 @@ class Gasket
         }
         catch 
         {
-            ScreenMessageHandler("failure in DoFile()", GASKET_INTERNAL_BUG_STR, (int)GasketMsgType.GMT_FATAL);
+            ScreenMessageHandler("failure in DoFile()", GASKET_INTERNAL_BUG_STR, (int)GasketMsgMake.GMM_FATAL);
         }
         UnLock();
         return rtn;
@@ -1824,7 +1824,7 @@ class Gasket
         }
         catch
         {
-            ScreenMessageHandler("failure in DoSourceCodeSearch()", GASKET_INTERNAL_BUG_STR, (int)GasketMsgType.GMT_FATAL);
+            ScreenMessageHandler("failure in DoSourceCodeSearch()", GASKET_INTERNAL_BUG_STR, (int)GasketMsgMake.GMM_FATAL);
         }
         UnLock();
         return rtn;
@@ -1936,7 +1936,7 @@ class Gasket
         }
         catch
         {
-            ScreenMessageHandler("failure in GetActiveInfo()", GASKET_INTERNAL_BUG_STR, (int)GasketMsgType.GMT_FATAL);
+            ScreenMessageHandler("failure in GetActiveInfo()", GASKET_INTERNAL_BUG_STR, (int)GasketMsgMake.GMM_FATAL);
         }
         UnLock();
         return rtn;
@@ -1975,7 +1975,7 @@ class Gasket
         }
         catch
         {
-            ScreenMessageHandler("failure in GetProductLicenseInfo()", GASKET_INTERNAL_BUG_STR, (int)GasketMsgType.GMT_FATAL);
+            ScreenMessageHandler("failure in GetProductLicenseInfo()", GASKET_INTERNAL_BUG_STR, (int)GasketMsgMake.GMM_FATAL);
         }
         UnLock();
         return rtn;
@@ -2018,7 +2018,7 @@ class Gasket
         }
         catch
         {
-            ScreenMessageHandler("failure in GetMixedAsmLine()", GASKET_INTERNAL_BUG_STR, (int)GasketMsgType.GMT_FATAL);
+            ScreenMessageHandler("failure in GetMixedAsmLine()", GASKET_INTERNAL_BUG_STR, (int)GasketMsgMake.GMM_FATAL);
         }
         UnLock();
         return rtn;
@@ -2058,21 +2058,21 @@ class Gasket
                 {
                     // An inferred entry hit counts as full coverage, the same as all hit.
                     case COVERAGE_FLAG.COVERAGE_ENTRY_INFERRED_HIT:
-                    case COVERAGE_FLAG.COVERAGE_ALL_HIT: rtn = Coverage.FullCoverage; break;
-                    case COVERAGE_FLAG.COVERAGE_C_HIT_PARTIAL: rtn = Coverage.PartialCoverage; break;
-                    case COVERAGE_FLAG.COVERAGE_ASM_BRANCH_FALSE_HIT: rtn = Coverage.BranchFalse; break;
-                    case COVERAGE_FLAG.COVERAGE_ASM_BRANCH_TRUE_HIT: rtn = Coverage.BranchTrue; break;
-                    case COVERAGE_FLAG.COVERAGE_BRANCH_NO_HIT: rtn = Coverage.BranchNoCoverage; break;
-                    case COVERAGE_FLAG.COVERAGE_INSTR_NO_HIT: rtn = Coverage.InstructionNoCoverage; break;
-                    // Unknown flag values fall through to NoneAvailable, the same as COVERAGE_OFF.
+                    case COVERAGE_FLAG.COVERAGE_ALL_HIT: rtn = Coverage.All; break;
+                    case COVERAGE_FLAG.COVERAGE_C_HIT_PARTIAL: rtn = Coverage.SrcPartial; break;
+                    case COVERAGE_FLAG.COVERAGE_ASM_BRANCH_FALSE_HIT: rtn = Coverage.AsmNonBranchTaken; break;
+                    case COVERAGE_FLAG.COVERAGE_ASM_BRANCH_TRUE_HIT: rtn = Coverage.AsmBranchTaken; break;
+                    case COVERAGE_FLAG.COVERAGE_BRANCH_NO_HIT: rtn = Coverage.BranchNone; break;
+                    case COVERAGE_FLAG.COVERAGE_INSTR_NO_HIT: rtn = Coverage.None; break;
+                    // Unknown flag values fall through to Invalid, the same as COVERAGE_OFF.
                     default:
-                    case COVERAGE_FLAG.COVERAGE_OFF: rtn = Coverage.NoneAvailable; break;
+                    case COVERAGE_FLAG.COVERAGE_OFF: rtn = Coverage.Invalid; break;
                 }
             }
         }
         catch
         {
-            ScreenMessageHandler("failure in GetCoverage()", GASKET_INTERNAL_BUG_STR, (int)GasketMsgType.GMT_FATAL);
+            ScreenMessageHandler("failure in GetCoverage()", GASKET_INTERNAL_BUG_STR, (int)GasketMsgMake.GMM_FATAL);
         }
         UnLock();
         return rtn;
@@ -2106,7 +2106,7 @@ class Gasket
         }
         catch
         {
-            ScreenMessageHandler("failure in FindNearestValidLine()", GASKET_INTERNAL_BUG_STR, (int)GasketMsgType.GMT_FATAL);
+            ScreenMessageHandler("failure in FindNearestValidLine()", GASKET_INTERNAL_BUG_STR, (int)GasketMsgMake.GMM_FATAL);
         }
 
         UnLock();
@@ -2139,7 +2139,7 @@ class Gasket
         }
         catch
         {
-            ScreenMessageHandler("failure in AddBkpnt()", GASKET_INTERNAL_BUG_STR, (int)GasketMsgType.GMT_FATAL);
+            ScreenMessageHandler("failure in AddBkpnt()", GASKET_INTERNAL_BUG_STR, (int)GasketMsgMake.GMM_FATAL);
         }
         UnLock();
         return rtn;
@@ -2161,7 +2161,7 @@ class Gasket
         }
         catch
         {
-            ScreenMessageHandler("failure in DeleteAllBkpnts()", GASKET_INTERNAL_BUG_STR, (int)GasketMsgType.GMT_FATAL);
+            ScreenMessageHandler("failure in DeleteAllBkpnts()", GASKET_INTERNAL_BUG_STR, (int)GasketMsgMake.GMM_FATAL);
         }
         UnLock();
         return rtn;
@@ -2188,7 +2188,7 @@ class Gasket
         }
         catch
         {
-            ScreenMessageHandler("failure in GetActiveTarget()", GASKET_INTERNAL_BUG_STR, (int)GasketMsgType.GMT_FATAL);
+            ScreenMessageHandler("failure in GetActiveTarget()", GASKET_INTERNAL_BUG_STR, (int)GasketMsgMake.GMM_FATAL);
         }
 
         UnLock();
@@ -2212,7 +2212,7 @@ class Gasket
         }
         catch
         {
-            ScreenMessageHandler("failure in SetActiveTarget()", GASKET_INTERNAL_BUG_STR, (int)GasketMsgType.GMT_FATAL);
+            ScreenMessageHandler("failure in SetActiveTarget()", GASKET_INTERNAL_BUG_STR, (int)GasketMsgMake.GMM_FATAL);
         }
 
         UnLock();
@@ -2247,7 +2247,7 @@ class Gasket
         }
         catch
         {
-            ScreenMessageHandler("failure in GetTarget()", GASKET_INTERNAL_BUG_STR, (int)GasketMsgType.GMT_FATAL);
+            ScreenMessageHandler("failure in GetTarget()", GASKET_INTERNAL_BUG_STR, (int)GasketMsgMake.GMM_FATAL);
         }
 
         UnLock();
@@ -2277,7 +2277,7 @@ class Gasket
         }
         catch
         {
-            ScreenMessageHandler("failure in GetActiveETpuChan()", GASKET_INTERNAL_BUG_STR, (int)GasketMsgType.GMT_FATAL);
+            ScreenMessageHandler("failure in GetActiveETpuChan()", GASKET_INTERNAL_BUG_STR, (int)GasketMsgMake.GMM_FATAL);
         }
         UnLock();
         return rtn;
@@ -2316,7 +2316,7 @@ class Gasket
         }
         catch
         {
-            ScreenMessageHandler("failure in get_spd816_sm_transition_explanation()", GASKET_INTERNAL_BUG_STR, (int)GasketMsgType.GMT_FATAL);
+            ScreenMessageHandler("failure in get_spd816_sm_transition_explanation()", GASKET_INTERNAL_BUG_STR, (int)GasketMsgMake.GMM_FATAL);
         }
         UnLock();
         return rtn;
@@ -2339,7 +2339,7 @@ class Gasket
         }
         catch
         {
-            ScreenMessageHandler("failure in RunObjectsForAwhile()", GASKET_INTERNAL_BUG_STR, (int)GasketMsgType.GMT_FATAL);
+            ScreenMessageHandler("failure in RunObjectsForAwhile()", GASKET_INTERNAL_BUG_STR, (int)GasketMsgMake.GMM_FATAL);
         }
 
         UnLock();
@@ -2372,7 +2372,7 @@ class Gasket
         }
         catch
         {
-            ScreenMessageHandler("failure in GetCurrentTime()", GASKET_INTERNAL_BUG_STR, (int)GasketMsgType.GMT_FATAL);
+            ScreenMessageHandler("failure in GetCurrentTime()", GASKET_INTERNAL_BUG_STR, (int)GasketMsgMake.GMM_FATAL);
         }
         UnLock();
         return rtn;
@@ -2408,7 +2408,7 @@ class Gasket
         }
         catch
         {
-            ScreenMessageHandler("failure in GetOldestDataTime()", GASKET_INTERNAL_BUG_STR, (int)GasketMsgType.GMT_FATAL);
+            ScreenMessageHandler("failure in GetOldestDataTime()", GASKET_INTERNAL_BUG_STR, (int)GasketMsgMake.GMM_FATAL);
         }
         UnLock();
         return rtn;
@@ -2444,7 +2444,7 @@ class Gasket
         }
         catch
         {
-            ScreenMessageHandler("failure in GetContextTime()", GASKET_INTERNAL_BUG_STR, (int)GasketMsgType.GMT_FATAL);
+            ScreenMessageHandler("failure in GetContextTime()", GASKET_INTERNAL_BUG_STR, (int)GasketMsgMake.GMM_FATAL);
         }
         UnLock();
         return rtn;
@@ -2469,7 +2469,7 @@ class Gasket
         }
         catch
         {
-            ScreenMessageHandler("failure in GetFemtosecondsPerClock()", GASKET_INTERNAL_BUG_STR, (int)GasketMsgType.GMT_FATAL);
+            ScreenMessageHandler("failure in GetFemtosecondsPerClock()", GASKET_INTERNAL_BUG_STR, (int)GasketMsgMake.GMM_FATAL);
         }
         UnLock();
         return rtn;
@@ -2499,7 +2499,7 @@ class Gasket
         }
         catch
         {
-            ScreenMessageHandler("failure in GetTimeDisplaySettings()", GASKET_INTERNAL_BUG_STR, (int)GasketMsgType.GMT_FATAL);
+            ScreenMessageHandler("failure in GetTimeDisplaySettings()", GASKET_INTERNAL_BUG_STR, (int)GasketMsgMake.GMM_FATAL);
         }
         UnLock();
         return rtn;
@@ -2553,7 +2553,7 @@ class Gasket
         }
         catch
         {
-            ScreenMessageHandler("failure in GetNodeByTime()", GASKET_INTERNAL_BUG_STR, (int)GasketMsgType.GMT_FATAL);
+            ScreenMessageHandler("failure in GetNodeByTime()", GASKET_INTERNAL_BUG_STR, (int)GasketMsgMake.GMM_FATAL);
         }
         UnLock();
         return rtn;
@@ -2608,7 +2608,7 @@ class Gasket
         }
         catch
         {
-            ScreenMessageHandler("failure in GetNodeByIndex()", GASKET_INTERNAL_BUG_STR, (int)GasketMsgType.GMT_FATAL);
+            ScreenMessageHandler("failure in GetNodeByIndex()", GASKET_INTERNAL_BUG_STR, (int)GasketMsgMake.GMM_FATAL);
         }
 
         UnLock();
@@ -2647,7 +2647,7 @@ class Gasket
         }
         catch
         {
-            ScreenMessageHandler("failure in GetIndexTime()", GASKET_INTERNAL_BUG_STR, (int)GasketMsgType.GMT_FATAL);
+            ScreenMessageHandler("failure in GetIndexTime()", GASKET_INTERNAL_BUG_STR, (int)GasketMsgMake.GMM_FATAL);
         }
         UnLock();
         return rtn;
@@ -2687,7 +2687,7 @@ class Gasket
         }
         catch
         {
-            ScreenMessageHandler("failure in GetAnalyzerData()", GASKET_INTERNAL_BUG_STR, (int)GasketMsgType.GMT_FATAL);
+            ScreenMessageHandler("failure in GetAnalyzerData()", GASKET_INTERNAL_BUG_STR, (int)GasketMsgMake.GMM_FATAL);
         }
 
         UnLock();
@@ -2726,7 +2726,7 @@ class Gasket
         }
         catch
         {
-            ScreenMessageHandler("failure in GetAnalogNodeByTime()", GASKET_INTERNAL_BUG_STR, (int)GasketMsgType.GMT_FATAL);
+            ScreenMessageHandler("failure in GetAnalogNodeByTime()", GASKET_INTERNAL_BUG_STR, (int)GasketMsgMake.GMM_FATAL);
         }
 
         UnLock();
@@ -2760,7 +2760,7 @@ class Gasket
         }
         catch
         {
-            ScreenMessageHandler("failure in GetAnalogNodeByIndex()", GASKET_INTERNAL_BUG_STR, (int)GasketMsgType.GMT_FATAL);
+            ScreenMessageHandler("failure in GetAnalogNodeByIndex()", GASKET_INTERNAL_BUG_STR, (int)GasketMsgMake.GMM_FATAL);
         }
 
         UnLock();
@@ -2792,7 +2792,7 @@ class Gasket
         catch
         {
             g_nodeNUm = (NODE_NUM)nodeNum;
-            ScreenMessageHandler("failure in GetAnalogNodeLastData()", GASKET_INTERNAL_BUG_STR, (int)GasketMsgType.GMT_FATAL);
+            ScreenMessageHandler("failure in GetAnalogNodeLastData()", GASKET_INTERNAL_BUG_STR, (int)GasketMsgMake.GMM_FATAL);
             g_nodeNUm = (NODE_NUM)nodeNum;
         }
 
@@ -2829,7 +2829,7 @@ class Gasket
         }
         catch
         {
-            ScreenMessageHandler("failure in GetAnalogNodeDataRange()", GASKET_INTERNAL_BUG_STR, (int)GasketMsgType.GMT_FATAL);
+            ScreenMessageHandler("failure in GetAnalogNodeDataRange()", GASKET_INTERNAL_BUG_STR, (int)GasketMsgMake.GMM_FATAL);
         }
 
         UnLock();
@@ -2875,7 +2875,7 @@ class Gasket
         }
         catch
         {
-            ScreenMessageHandler("failure in GetDiscreteNodeStateByTime()", GASKET_INTERNAL_BUG_STR, (int)GasketMsgType.GMT_FATAL);
+            ScreenMessageHandler("failure in GetDiscreteNodeStateByTime()", GASKET_INTERNAL_BUG_STR, (int)GasketMsgMake.GMM_FATAL);
         }
 
         UnLock();
@@ -2909,7 +2909,7 @@ class Gasket
         }
         catch
         {
-            ScreenMessageHandler("failure in GetDiscreteNodeStateByIndex()", GASKET_INTERNAL_BUG_STR, (int)GasketMsgType.GMT_FATAL);
+            ScreenMessageHandler("failure in GetDiscreteNodeStateByIndex()", GASKET_INTERNAL_BUG_STR, (int)GasketMsgMake.GMM_FATAL);
         }
 
         UnLock();
@@ -2970,7 +2970,7 @@ class Gasket
         }
         catch
         {
-            ScreenMessageHandler("failure in AddDiscreteNodeSymbol()", GASKET_INTERNAL_BUG_STR, (int)GasketMsgType.GMT_FATAL);
+            ScreenMessageHandler("failure in AddDiscreteNodeSymbol()", GASKET_INTERNAL_BUG_STR, (int)GasketMsgMake.GMM_FATAL);
         }
 
         UnLock();
@@ -2998,7 +2998,7 @@ class Gasket
         catch
         {
             ScreenMessageHandler("failure in RemoveDiscreteNodeSymbol()",
-                            GASKET_INTERNAL_BUG_STR, (int)GasketMsgType.GMT_FATAL);
+                            GASKET_INTERNAL_BUG_STR, (int)GasketMsgMake.GMM_FATAL);
         }
 
         UnLock();
@@ -3034,7 +3034,7 @@ class Gasket
         }
         catch
         {
-            ScreenMessageHandler("failure in GetDiscreteNodeDataRange()", GASKET_INTERNAL_BUG_STR, (int)GasketMsgType.GMT_FATAL);
+            ScreenMessageHandler("failure in GetDiscreteNodeDataRange()", GASKET_INTERNAL_BUG_STR, (int)GasketMsgMake.GMM_FATAL);
         }
 
         UnLock();
@@ -3061,7 +3061,7 @@ class Gasket
         }
         catch
         {
-            ScreenMessageHandler("failure in GetNodeNumFromName()", GASKET_INTERNAL_BUG_STR, (int)GasketMsgType.GMT_FATAL);
+            ScreenMessageHandler("failure in GetNodeNumFromName()", GASKET_INTERNAL_BUG_STR, (int)GasketMsgMake.GMM_FATAL);
         }
 
         UnLock();
@@ -3084,7 +3084,7 @@ class Gasket
         }
         catch
         {
-            ScreenMessageHandler("failure in GetNodeLogEnable()", GASKET_INTERNAL_BUG_STR, (int)GasketMsgType.GMT_FATAL);
+            ScreenMessageHandler("failure in GetNodeLogEnable()", GASKET_INTERNAL_BUG_STR, (int)GasketMsgMake.GMM_FATAL);
         }
 
         UnLock();
@@ -3116,7 +3116,7 @@ class Gasket
         }
         catch
         {
-            ScreenMessageHandler("failure in GetNodeBehaviorAvailable()", GASKET_INTERNAL_BUG_STR, (int)GasketMsgType.GMT_FATAL);
+            ScreenMessageHandler("failure in GetNodeBehaviorAvailable()", GASKET_INTERNAL_BUG_STR, (int)GasketMsgMake.GMM_FATAL);
         }
 
         UnLock();
@@ -3147,7 +3147,7 @@ class Gasket
         }
         catch
         {
-            ScreenMessageHandler("failure in GetNodeGroupInfo()", GASKET_INTERNAL_BUG_STR, (int)GasketMsgType.GMT_FATAL);
+            ScreenMessageHandler("failure in GetNodeGroupInfo()", GASKET_INTERNAL_BUG_STR, (int)GasketMsgMake.GMM_FATAL);
         }
 
         UnLock();
@@ -3251,7 +3251,7 @@ class Gasket
         }
         catch
         {
-            ScreenMessageHandler("failure in GetAllNodeData()", GASKET_INTERNAL_BUG_STR, (int)GasketMsgType.GMT_FATAL);
+            ScreenMessageHandler("failure in GetAllNodeData()", GASKET_INTERNAL_BUG_STR, (int)GasketMsgMake.GMM_FATAL);
         }
 
         UnLock();
@@ -3344,7 +3344,7 @@ class Gasket
         }
         catch
         {
-            ScreenMessageHandler("failure in GetAllAnalogNodes()", GASKET_INTERNAL_BUG_STR, (int)GasketMsgType.GMT_FATAL);
+            ScreenMessageHandler("failure in GetAllAnalogNodes()", GASKET_INTERNAL_BUG_STR, (int)GasketMsgMake.GMM_FATAL);
         }
 
         UnLock();
@@ -3396,7 +3396,7 @@ class Gasket
         }
         catch
         {
-            ScreenMessageHandler("failure in GetAnalogNodeByName()", GASKET_INTERNAL_BUG_STR, (int)GasketMsgType.GMT_FATAL);
+            ScreenMessageHandler("failure in GetAnalogNodeByName()", GASKET_INTERNAL_BUG_STR, (int)GasketMsgMake.GMM_FATAL);
         }
 
         UnLock();
@@ -3547,7 +3547,7 @@ class Gasket
         }
         catch
         {
-            ScreenMessageHandler("failure in GetAllDiscreteNodes()", GASKET_INTERNAL_BUG_STR, (int)GasketMsgType.GMT_FATAL);
+            ScreenMessageHandler("failure in GetAllDiscreteNodes()", GASKET_INTERNAL_BUG_STR, (int)GasketMsgMake.GMM_FATAL);
         }
 
         UnLock();
@@ -3595,7 +3595,7 @@ class Gasket
         }
         catch
         {
-            ScreenMessageHandler("failure in GetDiscreteNodeByName()", GASKET_INTERNAL_BUG_STR, (int)GasketMsgType.GMT_FATAL);
+            ScreenMessageHandler("failure in GetDiscreteNodeByName()", GASKET_INTERNAL_BUG_STR, (int)GasketMsgMake.GMM_FATAL);
         }
 
         UnLock();
@@ -3653,7 +3653,7 @@ class Gasket
         }
         catch
         {
-            ScreenMessageHandler("failure in GetDiscreteNodeExtendedData()", GASKET_INTERNAL_BUG_STR, (int)GasketMsgType.GMT_FATAL);
+            ScreenMessageHandler("failure in GetDiscreteNodeExtendedData()", GASKET_INTERNAL_BUG_STR, (int)GasketMsgMake.GMM_FATAL);
         }
 
         UnLock();
@@ -3678,7 +3678,7 @@ class Gasket
         catch
         {
             ScreenMessageHandler("failure in EnableDisableLogGroup()",
-                            GASKET_INTERNAL_BUG_STR, (int)GasketMsgType.GMT_FATAL);
+                            GASKET_INTERNAL_BUG_STR, (int)GasketMsgMake.GMM_FATAL);
         }
 
         UnLock();
@@ -3704,7 +3704,7 @@ class Gasket
         }
         catch
         {
-            ScreenMessageHandler("failure in GetThreadGroupMask()", GASKET_INTERNAL_BUG_STR, (int)GasketMsgType.GMT_FATAL);
+            ScreenMessageHandler("failure in GetThreadGroupMask()", GASKET_INTERNAL_BUG_STR, (int)GasketMsgMake.GMM_FATAL);
         }
 
         UnLock();
@@ -3728,7 +3728,7 @@ class Gasket
         }
         catch
         {
-            ScreenMessageHandler("failure in SetThreadGroupMask()", GASKET_INTERNAL_BUG_STR, (int)GasketMsgType.GMT_FATAL);
+            ScreenMessageHandler("failure in SetThreadGroupMask()", GASKET_INTERNAL_BUG_STR, (int)GasketMsgMake.GMM_FATAL);
         }
 
         UnLock();
@@ -3835,7 +3835,7 @@ class Gasket
         }
         catch
         {
-            ScreenMessageHandler("failure in GetSetSymbolByName()", GASKET_INTERNAL_BUG_STR, (int)GasketMsgType.GMT_FATAL);
+            ScreenMessageHandler("failure in GetSetSymbolByName()", GASKET_INTERNAL_BUG_STR, (int)GasketMsgMake.GMM_FATAL);
         }
         UnLock();
 		return rtn;
@@ -3934,7 +3934,7 @@ class Gasket
         }
         catch
         {
-            ScreenMessageHandler("failure in GetSetSymbolByAddress()", GASKET_INTERNAL_BUG_STR, (int)GasketMsgType.GMT_FATAL);
+            ScreenMessageHandler("failure in GetSetSymbolByAddress()", GASKET_INTERNAL_BUG_STR, (int)GasketMsgMake.GMM_FATAL);
         }
         UnLock();
 		return rtn;
@@ -3972,7 +3972,7 @@ class Gasket
         }
         catch
         {
-            ScreenMessageHandler("failure in GetSetScriptSymbolByName()", GASKET_INTERNAL_BUG_STR, (int)GasketMsgType.GMT_FATAL);
+            ScreenMessageHandler("failure in GetSetScriptSymbolByName()", GASKET_INTERNAL_BUG_STR, (int)GasketMsgMake.GMM_FATAL);
         }
         UnLock();
 		return rtn;
@@ -4019,7 +4019,7 @@ class Gasket
         }
         catch
         {
-            ScreenMessageHandler("failure in GetLocalVariableHandle()", GASKET_INTERNAL_BUG_STR, (int)GasketMsgType.GMT_FATAL);
+            ScreenMessageHandler("failure in GetLocalVariableHandle()", GASKET_INTERNAL_BUG_STR, (int)GasketMsgMake.GMM_FATAL);
         }
         UnLock();
 		return rtn;
@@ -4057,7 +4057,7 @@ class Gasket
         }
         catch
         {
-            ScreenMessageHandler("failure in GetLocalVariableByIndex()", GASKET_INTERNAL_BUG_STR, (int)GasketMsgType.GMT_FATAL);
+            ScreenMessageHandler("failure in GetLocalVariableByIndex()", GASKET_INTERNAL_BUG_STR, (int)GasketMsgMake.GMM_FATAL);
         }
         UnLock();
 		return rtn;
@@ -4079,7 +4079,7 @@ class Gasket
 		}
         catch
         {
-            ScreenMessageHandler("failure in ReleaseLocalVariableHandle()", GASKET_INTERNAL_BUG_STR, (int)GasketMsgType.GMT_FATAL);
+            ScreenMessageHandler("failure in ReleaseLocalVariableHandle()", GASKET_INTERNAL_BUG_STR, (int)GasketMsgMake.GMM_FATAL);
         }
         UnLock();
 		return rtn;
@@ -4139,7 +4139,7 @@ class Gasket
 		}
         catch
         {
-            ScreenMessageHandler("failure in GetGlobalSymbolNames()", GASKET_INTERNAL_BUG_STR, (int)GasketMsgType.GMT_FATAL);
+            ScreenMessageHandler("failure in GetGlobalSymbolNames()", GASKET_INTERNAL_BUG_STR, (int)GasketMsgMake.GMM_FATAL);
         }
         UnLock();
 		return rtn;
@@ -4172,7 +4172,7 @@ class Gasket
 		}
         catch
         {
-            ScreenMessageHandler("failure in AddStructUnionType()", GASKET_INTERNAL_BUG_STR, (int)GasketMsgType.GMT_FATAL);
+            ScreenMessageHandler("failure in AddStructUnionType()", GASKET_INTERNAL_BUG_STR, (int)GasketMsgMake.GMM_FATAL);
         }
         UnLock();
 		return rtn;
@@ -4205,7 +4205,7 @@ class Gasket
 		}
         catch
         {
-            ScreenMessageHandler("failure in AddStructUnionMember()", GASKET_INTERNAL_BUG_STR, (int)GasketMsgType.GMT_FATAL);
+            ScreenMessageHandler("failure in AddStructUnionMember()", GASKET_INTERNAL_BUG_STR, (int)GasketMsgMake.GMM_FATAL);
         }
         UnLock();
 		return rtn;		
@@ -4236,7 +4236,7 @@ class Gasket
 		}
         catch
         {
-            ScreenMessageHandler("failure in AddEnumerationType()", GASKET_INTERNAL_BUG_STR, (int)GasketMsgType.GMT_FATAL);
+            ScreenMessageHandler("failure in AddEnumerationType()", GASKET_INTERNAL_BUG_STR, (int)GasketMsgMake.GMM_FATAL);
         }
         UnLock();
 		return rtn;
@@ -4261,7 +4261,7 @@ class Gasket
 		}
         catch
         {
-            ScreenMessageHandler("failure in AddEnumerationLiteral()", GASKET_INTERNAL_BUG_STR, (int)GasketMsgType.GMT_FATAL);
+            ScreenMessageHandler("failure in AddEnumerationLiteral()", GASKET_INTERNAL_BUG_STR, (int)GasketMsgMake.GMM_FATAL);
         }
         UnLock();
 		return rtn; // function PASSFAIL AddEnumerationLiteral()
@@ -4296,7 +4296,7 @@ class Gasket
 		}
         catch
         {
-            ScreenMessageHandler("failure in AddMc33816RegisterGlobalVar()", GASKET_INTERNAL_BUG_STR, (int)GasketMsgType.GMT_FATAL);
+            ScreenMessageHandler("failure in AddMc33816RegisterGlobalVar()", GASKET_INTERNAL_BUG_STR, (int)GasketMsgMake.GMM_FATAL);
         }
         UnLock();
 		return rtn;		
@@ -4323,7 +4323,7 @@ class Gasket
 		}
         catch
         {
-            ScreenMessageHandler("failure in GetScriptVariableHandle()", GASKET_INTERNAL_BUG_STR, (int)GasketMsgType.GMT_FATAL);
+            ScreenMessageHandler("failure in GetScriptVariableHandle()", GASKET_INTERNAL_BUG_STR, (int)GasketMsgMake.GMM_FATAL);
         }
         UnLock();
 		return rtn; // function PASSFAIL GetScriptVariableHandle()
@@ -4356,7 +4356,7 @@ class Gasket
 		}
         catch
         {
-            ScreenMessageHandler("failure in GetScriptVariableByIndex()", GASKET_INTERNAL_BUG_STR, (int)GasketMsgType.GMT_FATAL);
+            ScreenMessageHandler("failure in GetScriptVariableByIndex()", GASKET_INTERNAL_BUG_STR, (int)GasketMsgMake.GMM_FATAL);
         }
         UnLock();
 		return rtn; // function PASSFAIL GetScriptVariableByIndex()
@@ -4378,7 +4378,7 @@ class Gasket
 		}
         catch
         {
-            ScreenMessageHandler("failure in ReleaseScriptVariableHandle()", GASKET_INTERNAL_BUG_STR, (int)GasketMsgType.GMT_FATAL);
+            ScreenMessageHandler("failure in ReleaseScriptVariableHandle()", GASKET_INTERNAL_BUG_STR, (int)GasketMsgMake.GMM_FATAL);
         }
         UnLock();
 		return rtn;
@@ -4437,7 +4437,7 @@ class Gasket
         }
         catch
         {
-            ScreenMessageHandler("failure in GetScriptVariableNames()", GASKET_INTERNAL_BUG_STR, (int)GasketMsgType.GMT_FATAL);
+            ScreenMessageHandler("failure in GetScriptVariableNames()", GASKET_INTERNAL_BUG_STR, (int)GasketMsgMake.GMM_FATAL);
         }
         UnLock();
 		return rtn; // function PASSFAIL GetScriptVariableNames()
@@ -4469,7 +4469,7 @@ class Gasket
 		}
         catch
         {
-            ScreenMessageHandler("failure in IsScriptCommandValid()", GASKET_INTERNAL_BUG_STR, (int)GasketMsgType.GMT_FATAL);
+            ScreenMessageHandler("failure in IsScriptCommandValid()", GASKET_INTERNAL_BUG_STR, (int)GasketMsgMake.GMM_FATAL);
         }
         UnLock();
 		return rtn;
@@ -4493,7 +4493,7 @@ class Gasket
 		}
         catch
         {
-            ScreenMessageHandler("failure in IsScriptCommandParamValid()", GASKET_INTERNAL_BUG_STR, (int)GasketMsgType.GMT_FATAL);
+            ScreenMessageHandler("failure in IsScriptCommandParamValid()", GASKET_INTERNAL_BUG_STR, (int)GasketMsgMake.GMM_FATAL);
         }
         UnLock();
 		return rtn;
@@ -4520,7 +4520,7 @@ class Gasket
         }
         catch
         {
-            ScreenMessageHandler("failure in GetMc33816AddressMask()", GASKET_INTERNAL_BUG_STR, (int)GasketMsgType.GMT_FATAL);
+            ScreenMessageHandler("failure in GetMc33816AddressMask()", GASKET_INTERNAL_BUG_STR, (int)GasketMsgMake.GMM_FATAL);
         }
         UnLock();
         return rtn;

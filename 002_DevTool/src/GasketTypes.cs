@@ -297,6 +297,11 @@ public enum GasketCmdLineOption : int
     GCLO_Network_Checkin = 11,
 }
 
+public enum GasketEtpuMaxNums : int
+{
+    GEMN_CHAN = 32,
+}
+
 internal enum GasketFileAction : int
 {
     GFA_Open = 0,

@@ -114,7 +114,7 @@ namespace BrateRen
                 {
                     utf[next++] = (byte)'.';
                 }
-                else if (turnOn && incCommas == INC_COMMA.COMMAS_ON)
+                else if (turnOn && incCommas == INC_COMMA.YES_COMMA)
                 {
                     if (ii % 3 == 0)
                     {
@@ -143,7 +143,7 @@ namespace BrateRen
             }
 
 
-            if (isAppendUnits == INC_UNITS.UNITS_ON)
+            if (isAppendUnits == INC_UNITS.YES_UNITS)
             {
                 // append the s of nS, uS, etc (i.e., the units)
                 string tmp;

@@ -360,19 +360,19 @@ namespace DalveBex
                             switch (rightHalfStr)
                             {
                                 case @"BANNER":
-                                    Message.VerbositySuppressionSetting |= VerbositySuppression.VERB_SUPPRESS_BANNER;
+                                    Message.VerbositySuppressionSetting |= (int)VerbositySuppression.VST_BANNER;
                                     break;
                                 case @"SUMMARY":
-                                    Message.VerbositySuppressionSetting |= VerbositySuppression.VERB_SUPPRESS_SUMMARY;
+                                    Message.VerbositySuppressionSetting |= (int)VerbositySuppression.VST_SUMMARY;
                                     break;
                                 case @"WARNING":
-                                    Message.VerbositySuppressionSetting |= VerbositySuppression.VERB_SUPPRESS_WARNING;
+                                    Message.VerbositySuppressionSetting |= (int)VerbositySuppression.VST_WARNING;
                                     break;
                                 case @"ERROR":
-                                    Message.VerbositySuppressionSetting |= VerbositySuppression.VERB_SUPPRESS_ERROR;
+                                    Message.VerbositySuppressionSetting |= (int)VerbositySuppression.VST_ERROR;
                                     break;
                                 case @"INFO":
-                                    Message.VerbositySuppressionSetting |= VerbositySuppression.VERB_SUPPRESS_INFO;
+                                    Message.VerbositySuppressionSetting |= (int)VerbositySuppression.VST_INFO;
                                     break;
                                 default:
                                     string errorStr = "invalid verbosity suppresion command line option '" + arg.Get + "' found";

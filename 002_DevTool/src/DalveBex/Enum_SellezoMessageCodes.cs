@@ -32,6 +32,29 @@ namespace DalveBex
       ERR_JUMP_TRUE_COMBINATION = 400,
    }
 
+   /// <summary>
+   /// Command line message ids, which are also the exit codes.
+   /// </summary>
+   public static class MessageNumber
+   {
+      public const int ERROR_COMMAND_LINE_OPTION = (int)SELLEZO_Message_Codes.ERR_INVALID_COMMAND_OPTION;
+      public const int ERROR_COMMAND_LINE_ARG = (int)SELLEZO_Message_Codes.ERR_DUPLICATE_COMMAND_OPTION;
+      public const int ERROR_COMMAND_LINE_NETWORK = (int)SELLEZO_Message_Codes.ERR_INVALID_OPTION_COMBINATION;
+   }
+
+   public static class SemanticCheck
+   {
+      /// <summary>
+      /// The verbosity that gives full messaging.
+      /// </summary>
+      public const int SE_DEBUG = 9;
+   }
+
+   public enum MessageFacility
+   {
+      scripting = SELLEZO_Message_Codes.ERR_INTERNAL_ERROR
+   }
+
    public enum MessageType
    {
       Error,

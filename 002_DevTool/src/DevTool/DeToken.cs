@@ -14,9 +14,9 @@ namespace DevTool
         /// </summary>
         public static Conditional FindConditional(String t)
         {
-            // Only values 0 up to, but not including, Conditional.end are tried, so the scan
-            // relies on the enum being numbered contiguously from zero below end.
-            for (int i = 0; i < (int)Conditional.end; ++i)
+            // Only values 0 up to, but not including, Conditional.last_conditional are tried, so the scan
+            // relies on the enum being numbered contiguously from zero below last_conditional.
+            for (int i = 0; i < (int)Conditional.last_conditional; ++i)
             {
                 Conditional j = (Conditional)i;
                 if (j.ToString() == t) return j;
@@ -33,63 +33,63 @@ namespace DevTool
             // All category tests use exclusive bounds: the two named sentinel members are never in
             // the category, only members declared strictly between them, so adding a member means
             // placing it inside the right pair.
-            if ((c > Conditional.event_state) && (c < Conditional.end_state)) return true;
+            if ((c > Conditional.start_of_events) && (c < Conditional.end_of_events)) return true;
             return false;
         }
 
         // check if condition is a state conditional
         static public bool IsStateConditional(Conditional c)
         {
-            if ((c > Conditional.cal_crc) && (c < Conditional.hsr_cct_status_latch_periphery)) return true;
+            if ((c > Conditional.start_of_state_bits) && (c < Conditional.end_of_state_bits)) return true;
             return false;
         }
 
         // check if condition is a HSR conditional
         static public bool IsHsrConditional(Conditional c)
         {
-            if ((c > Conditional.hsr_reg_cat_A_fault) && (c < Conditional.hall_vdet_H)) return true;
+            if ((c > Conditional.start_of_hsrs) && (c < Conditional.end_of_hsrs)) return true;
             return false;
         }
 
         // check if condition is an FM conditional
         static public bool IsFmConditional(Conditional c)
         {
-            if ((c > Conditional.fm_sp) && (c < Conditional.fm_fo)) return true;
+            if ((c > Conditional.start_of_fm) && (c < Conditional.end_of_fm)) return true;
             return false;
         }
 
         // check if condition is a low flag state IDJ conditional
         static public bool IsIdjFlagLowConditional(Conditional c)
         {
-            if ((c > Conditional.gdmon_ls1_7_t_vdd_flag) && (c < Conditional.hdrv_h1_ls22_t_vdd_flag)) return true;
+            if ((c > Conditional.idj_start_of_flag_low) && (c < Conditional.idj_end_of_flag_low)) return true;
             return false;
         }
 
         // check if condition is a high flag state IDJ conditional
         static public bool IsIdjFlagHighConditional(Conditional c)
         {
-            if ((c > Conditional.gdmon_hs1_13_ovp_flag) && (c < Conditional.input_vsense_uv_flag)) return true;
+            if ((c > Conditional.idj_start_of_flag_high) && (c < Conditional.idj_end_of_flag_high)) return true;
             return false;
         }
 
         // check if condition is a miscellaneous IDJ conditional
         static public bool IsIdjMiscConditional(Conditional c)
         {
-            if ((c > Conditional.fet_ocp_th) && (c < Conditional.fet_vds_meas)) return true;
+            if ((c > Conditional.idj_start_of_misc) && (c < Conditional.idj_end_of_misc)) return true;
             return false;
         }
 
         // check if condition is a voltage IDJ conditional
         static public bool IsIdjVoltageConditional(Conditional c)
         {
-            if ((c > Conditional.voltage_monitor) && (c < Conditional.iload_ratio)) return true;
+            if ((c > Conditional.idj_start_of_voltage) && (c < Conditional.idj_end_of_voltage)) return true;
             return false;
         }
 
         // check if condition is a current IDJ conditional
         static public bool IsIdjCurrentConditional(Conditional c)
         {
-            if ((c > Conditional.current_monitor) && (c < Conditional.pref)) return true;
+            if ((c > Conditional.idj_start_of_current) && (c < Conditional.idj_end_of_current)) return true;
             return false;
         }
 

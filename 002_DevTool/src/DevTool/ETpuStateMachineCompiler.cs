@@ -1255,7 +1255,7 @@ namespace DevTool {
                {
                streamWriter2.WriteLine("");
                streamWriter2.WriteLine("#define " + _className + "_COMMON_PROLOGUE_ENTRY \\");
-               streamWriter2.WriteLine("DEFINE_ENTRY_TABLE(" + _className + ", " + _className + ", standard, " + ((_sm._etpdSetting == ETpuEnginePinDir.ETPD_INPUT) ? "inputpin" : "outputpin") + ", " + ((_sm._funcNumSetting == 32) ? "autocfsr" : _sm._funcNumSetting.ToString()) + ") \\");
+               streamWriter2.WriteLine("DEFINE_ENTRY_TABLE(" + _className + ", " + _className + ", standard, " + ((_sm._etpdSetting == StateMachine.ETPDSetting.Input) ? "inputpin" : "outputpin") + ", " + ((_sm._funcNumSetting == 32) ? "autocfsr" : _sm._funcNumSetting.ToString()) + ") \\");
                streamWriter2.WriteLine("{ \\");
 
                for(int index = 0; index < 32; index++)
@@ -1277,7 +1277,7 @@ namespace DevTool {
 
                streamWriter2.WriteLine("");
                streamWriter2.WriteLine("#define " + _className + "_COMMON_PROLOGUE_ENTRY \\");
-               streamWriter2.WriteLine("DEFINE_ENTRY_TABLE(" + _className + ", " + _className + ", alternate, " + ((_sm._etpdSetting == ETpuEnginePinDir.ETPD_INPUT) ? "inputpin" : "outputpin") + ", " + ((_sm._funcNumSetting == 32) ? "autocfsr" : _sm._funcNumSetting.ToString()) + ") \\");
+               streamWriter2.WriteLine("DEFINE_ENTRY_TABLE(" + _className + ", " + _className + ", alternate, " + ((_sm._etpdSetting == StateMachine.ETPDSetting.Input) ? "inputpin" : "outputpin") + ", " + ((_sm._funcNumSetting == 32) ? "autocfsr" : _sm._funcNumSetting.ToString()) + ") \\");
                streamWriter2.WriteLine("{ \\");
 
                for(int index = 0; index < 32; index++)

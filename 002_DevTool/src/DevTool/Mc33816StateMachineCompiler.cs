@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Windows.Forms;
 using System.IO;
 
 using DalveBex;
@@ -155,7 +154,7 @@ namespace DevTool
             String success = (rtn == PASSFAIL.PASS) && (Message.ErrorCnt == 0) ? "SUCCESS" : "FAILURE";
 
             String strMsg = "";
-            if ((Message.VerbositySuppressionSetting & VERBOSITY_SUPPRESSION.Suppress_Compiler_Final_Message) == 0)
+            if ((Message.VerbositySuppressionSetting & (int)VerbositySuppression.VST_SUMMARY) == 0)
             {
                 if (Message.ErrorCnt > 0 && Message.WarningCnt > 0)
                 {

@@ -326,9 +326,9 @@ namespace DevTool
             int eventConditionalCount = 0;
             foreach (Conditional c in cl)
             {
-                // Only conditionals strictly between asynchronous and Count_Transition count as
+                // Only conditionals strictly between start_of_events and end_of_events count as
                 // event conditionals; all others count as non-event.
-                if (c > Conditional.asynchronous && c < Conditional.Count_Transition)
+                if (c > Conditional.start_of_events && c < Conditional.end_of_events)
                 {
                     eventConditionalCount++;
                 }
