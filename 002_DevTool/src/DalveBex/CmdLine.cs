@@ -589,9 +589,8 @@ namespace DalveBex
         {
             foreach (Arg arg in _args)
             {
-                // This is a flag with no value, so it must match the whole argument exactly,
-                // including case.
-                if (arg._isUsed == false && arg.Get == CMD_LINE_NETWORK_LICENSE_CHECKIN)
+                // This is a flag with no value, so it must match the whole argument.
+                if (arg._isUsed == false && arg.Get.ToLower () == CMD_LINE_NETWORK_LICENSE_CHECKIN)
                 {
                     if (_networkCheckin == true)
                     {
