@@ -384,7 +384,7 @@ public class FileName
 		// insert the ups
 		while ( upCnt-- > 0 )
 		{
-			_nameBuf = _nameBuf + @"..\";
+			_nameBuf = _nameBuf + ".." + Path.DirectorySeparatorChar;
 		}
 
 		// toCnt - subCnt equals commonCnt, so the shared leading folders are dropped from 'to'.

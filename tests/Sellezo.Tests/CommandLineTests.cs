@@ -4,10 +4,12 @@ namespace Sellezo.Tests
 {
     public class CommandLineTests
     {
-        [Fact]
-        public void HelpPrintsUsageAndOptions()
+        [Theory]
+        [InlineData("-h")]
+        [InlineData("?")]
+        public void HelpPrintsUsageAndOptions(string option)
         {
-            Run r = Run.Sellezo(Run.NewFolder(), "-h");
+            Run r = Run.Sellezo(Run.NewFolder(), option);
             Assert.Contains("Sellezo [Options] <SourceXmlFile>", r.Output);
             Assert.Contains("-networkCheckin", r.Output);
         }

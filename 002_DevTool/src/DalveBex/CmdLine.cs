@@ -666,10 +666,10 @@ namespace DalveBex
              */
             foreach (Arg arg in _args)
             {
-                // The first argument not starting with '-' is taken as the source file. Only the
-                // first one is taken, so any further non-option argument stays unused and is
-                // reported as invalid by the final loop.
-                if (arg.Get[0] != '-')
+                // The first argument not starting with '-', other than the help option '?', is
+                // taken as the source file. Only the first one is taken, so any further non-option
+                // argument stays unused and is reported as invalid by the final loop.
+                if (arg.Get[0] != '-' && arg.Get != CMD_LINE_PRINT_HELP3)
                 {
                     arg._isUsed = true;
                     Program._sourceFile = new FileName (arg.Get);

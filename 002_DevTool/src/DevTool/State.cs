@@ -41,7 +41,7 @@ namespace DevTool
         public List<Conditional> _asynchronousEvents = new List<Conditional> ();
 
         // Map of conditional/function aliases to actual functions.
-        public string[] _condAliases = new string[(int)Conditional.invalid];
+        public string[] _condAliases = new string[(int)Conditional.last_conditional];
 
         // The values will be maps of conditionals - 1-1 matched with
         // _conditionals used to make "condition == value" tests in
