@@ -12,6 +12,7 @@ class Gasket
 {
 	static int _errorCnt   = 0;
 	static int _lastError  = 0;
+	static int _warningCnt = 0;
 	
 	[DllImport("Mtdt_dll.dll")] private static extern int do_file(
         [MarshalAs(UnmanagedType.LPArray)]
@@ -76,6 +77,10 @@ class Gasket
 
 	public static int ErrorCnt	{
 		get {return _errorCnt;}
+	}
+
+	public static int WarningCnt	{
+		get {return _warningCnt;}
 	}
 
 	public static void EraseError()	{
@@ -315,6 +320,10 @@ class Gasket
         {
             _lastError = (int)errorCode;
             _errorCnt++;
+        }
+        else if (messageType == MessageType.Warning)
+        {
+            _warningCnt++;
         }
         
         string sType;

@@ -21,6 +21,7 @@ namespace APipe
         JUMP_CORE_ID,
         CALL,
         CREATE_WAIT_ENTRY,
+        INVALID = -1,
     }
 
     enum COVERAGE_FLAG

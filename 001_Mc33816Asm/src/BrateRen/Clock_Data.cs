@@ -1,5 +1,3 @@
-using QualaVik;
-
 namespace BrateRen
 {
     /// <summary>

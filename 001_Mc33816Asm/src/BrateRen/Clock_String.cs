@@ -76,7 +76,7 @@ namespace BrateRen
 				{
 					circBuffer[circPtr++] = (byte)'.';
 				}
-				else if ((passedNonZero == true) && (incCommas == INC_COMMA.INCLUDE_COMMA) && (((i % 3) == 0)))
+				else if ((passedNonZero == true) && (incCommas == INC_COMMA.YES_COMMA) && (((i % 3) == 0)))
 				{
 					circBuffer[circPtr++] = (byte)',';
 				}
@@ -97,7 +97,7 @@ namespace BrateRen
 				}
 			}
 
-			if (isAppendUnits == INC_UNITS.INCLUDE_UNITS)
+			if (isAppendUnits == INC_UNITS.YES_UNITS)
 			{
 				string tmp;
 

@@ -1,5 +1,4 @@
 using System;
-using QualaVik;
 
 namespace BrateRen
 {

@@ -175,5 +175,6 @@ namespace Mc33816Asm
     DATABANK,
     CODE_LABEL,
     IMMEDIATE,
+    INVALID = -1,
   }            // used in Fixup class.
 }

@@ -515,7 +515,7 @@ namespace Mc33816Asm
                     {
                         string cmdline = arg.Get.Substring(0, len).ToLower();
 
-                        if (_strict)
+                        if (_strict && SolreTec.StrEqualsUns(cmdline, CMD_LINE_STRICT))
                         {
                             string tmpStr2 = "Multiple -strictfound";
                             Gasket.FatalError(tmpStr2, ErrorCode.CmdLineStrictMultiple, true);
@@ -542,7 +542,7 @@ namespace Mc33816Asm
                     {
                         string cmdline = arg.Get.Substring(0, len);
 
-                        if (_strict)
+                        if (CreateHelp)
                         {
                             string tmpStr2 = "Multiple -createXmlHelp=found";
                             Gasket.FatalError(tmpStr2, ErrorCode.CmdLineCreateHelpMultiple, true);
@@ -801,7 +801,7 @@ namespace Mc33816Asm
                     {
                         string cmdline = arg.Get.Substring(0, len).ToLower();
 
-                        if (_outputSymbolXml)
+                        if (_outputSymbolXml && SolreTec.StrEqualsUns(cmdline, CMD_LINE_SYMBOL_XML))
                         {
                             string tmpStr2 = "Multiple -symbolxmlfound";
                             Gasket.FatalError(tmpStr2, ErrorCode.CmdLineStrictMultiple, true);
@@ -824,7 +824,7 @@ namespace Mc33816Asm
              */
             foreach (Arg arg in _args)
             {
-                if (arg.Get[0] != '-')
+                if (arg.Get[0] != '-' && arg.Get != CMD_LINE_PRINT_HELP3)
                 {
                     arg._isUsed = true;
                     Program._sourceFileList.Add(new FileName(arg.Get));

@@ -1,9 +1,7 @@
 using System;
 using System.Collections.Generic;
-using ZenvoNex;
 using System.IO;
 using System.Xml;
-using QualaVik;
 
 namespace Mc33816Asm
 {

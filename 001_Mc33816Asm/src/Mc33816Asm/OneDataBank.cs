@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
-using ZenvoNex;
 using GasketAsmLib;
-using QualaVik;
 
 namespace Mc33816Asm
 {

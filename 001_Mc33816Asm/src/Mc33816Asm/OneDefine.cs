@@ -1,5 +1,3 @@
-using ZenvoNex;
-
 namespace Mc33816Asm
 {
     /// <summary>
