@@ -14,7 +14,11 @@ namespace Asm816.Tests
 
         public static Run Asm816(string workDir, params string[] args)
         {
-            string exe = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Asm816.exe");
+            return Exe(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Asm816.exe"), workDir, args);
+        }
+
+        public static Run Exe(string exe, string workDir, params string[] args)
+        {
             var psi = new ProcessStartInfo("mono", "\"" + exe + "\" " + string.Join(" ", args))
             {
                 WorkingDirectory = workDir,

@@ -80,6 +80,12 @@ namespace Mc33816Asm
                 OutputVersion();
             }
 
+            if (CmdLine.CreateHelp)
+            {
+                new CreateHelp().Create(InstructionSet.Load(), CmdLine.CreateHelpDir);
+                Environment.Exit(0);
+            }
+
             if (_sourceFileList.Count == 0)
             {
                 Gasket.FatalError("no source file specified", ErrorCode.CmdLineNoSource, true);
@@ -101,6 +107,18 @@ namespace Mc33816Asm
                     outNames += " " + pscFile.Read();
                 }
                 OutputSummary(inNames.Trim() + " --> " + outNames.Trim(), "'" + inNames.Trim() + "' did not convert");
+            }
+            else
+            {
+                List<Instruction> instructionList = InstructionSet.Load();
+                if (Verbosity == 9)
+                {
+                    int opcodeNum = 0;
+                    foreach (Instruction instruction in instructionList)
+                    {
+                        instruction.Print(opcodeNum++);
+                    }
+                }
             }
             Environment.Exit(Gasket.ErrorCnt == 0 ? 0 : 1);
         }
