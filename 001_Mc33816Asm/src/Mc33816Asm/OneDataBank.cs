@@ -22,6 +22,9 @@ namespace Mc33816Asm
 
 		private uint _typeId;
 
+		// first data RAM address of the bank; banks follow one another in data RAM
+		private int _dataAddress;
+
 		public string Name
 		{
 			get
@@ -63,6 +66,18 @@ namespace Mc33816Asm
 			set
 			{
 				_typeId = value;
+			}
+		}
+
+		public int DataAddress
+		{
+			get
+			{
+				return _dataAddress;
+			}
+			set
+			{
+				_dataAddress = value;
 			}
 		}
 

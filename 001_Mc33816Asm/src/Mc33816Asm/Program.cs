@@ -91,9 +91,10 @@ namespace Mc33816Asm
                 Gasket.FatalError("no source file specified", ErrorCode.CmdLineNoSource, true);
             }
 
+            string inNames = String.Join(" ", _sourceFileList);
             if (_convertDfi)
             {
-                string inNames = "", outNames = "";
+                string outNames = "";
                 foreach (FileName sourceFile in _sourceFileList)
                 {
                     FileName pscFile = new FileName();
@@ -103,10 +104,9 @@ namespace Mc33816Asm
                     {
                         convertDfi.Convert(sourceFile, pscFile, false, true, false);
                     }
-                    inNames += " " + sourceFile.Read();
                     outNames += " " + pscFile.Read();
                 }
-                OutputSummary(inNames.Trim() + " --> " + outNames.Trim(), "'" + inNames.Trim() + "' did not convert");
+                OutputSummary(inNames + " --> " + outNames.Trim(), "'" + inNames + "' did not convert");
             }
             else
             {
@@ -119,6 +119,8 @@ namespace Mc33816Asm
                         instruction.Print(opcodeNum++);
                     }
                 }
+                FileName binFileName = new Assembler(instructionList).Assemble(_sourceFileList);
+                OutputSummary(inNames + " --> " + binFileName.Read(), "'" + inNames + "' did not assemble");
             }
             Environment.Exit(Gasket.ErrorCnt == 0 ? 0 : 1);
         }
