@@ -41,7 +41,7 @@ namespace Asm816.Tests
                                  " <state id=\"Run\">\n  <transition target=\"Back\" condition=\"_start\"/>\n </state>\n" +
                                  " <state id=\"Back\">\n  <transition target=\"Idle\" condition=\"jump_state\"/>\n </state>\n</state_machine>\n",
                 "m.psc", "#include \"m_auto.def\"\nIdle: AUTOGEN_Idle_STATE_EPILOGUE\nRun: AUTOGEN_Run_STATE_EPILOGUE\nBack: AUTOGEN_Back_STATE_EPILOGUE\n");
-            Run.Exe(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Sellezo.exe"), dir, "m.spd816SmXml");
+            Assert.Equal(0, Run.Exe(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Sellezo.exe"), dir, "m.spd816SmXml").ExitCode);
             Assert.Contains("#define AUTOGEN_Idle_STATE_EPILOGUE", File.ReadAllText(Path.Combine(dir, "m_auto.def")));
 
             Run r = Run.Asm816(dir, "m.psc");

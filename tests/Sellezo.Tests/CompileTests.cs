@@ -25,11 +25,12 @@ namespace Sellezo.Tests
             "<state id=\"HIGH\"><conditional id=\"mrl_a\"/><transition slot=\"0\" target=\"WAIT_EDGE\"/><match id=\"disabled\"/></state>\n" +
             "</state_machine>\n";
 
+        // states not separated by white space, as well as the eTPU machine's separated ones
         const string Mc33816Machine =
             "<state_machine>\n" +
-            "<state id=\"IDLE\"><transition target=\"PEAK\" condition=\"start\"/></state>\n" +
-            "<state id=\"PEAK\"><transition target=\"BYPASS\" condition=\"cur1\"/><transition target=\"IDLE\" condition=\"tc1\"/></state>\n" +
-            "<state id=\"BYPASS\"><transition target=\"HOLD\" condition=\"jump_state\"/></state>\n" +
+            "<state id=\"IDLE\"><transition target=\"PEAK\" condition=\"start\"/></state>" +
+            "<state id=\"PEAK\"><transition target=\"BYPASS\" condition=\"cur1\"/><transition target=\"IDLE\" condition=\"tc1\"/></state>" +
+            "<state id=\"BYPASS\"><transition target=\"HOLD\" condition=\"jump_state\"/></state>" +
             "<state id=\"HOLD\"><transition target=\"IDLE\" condition=\"tc1\"/></state>\n" +
             "</state_machine>\n";
 

@@ -501,7 +501,6 @@ namespace DevTool
                                             break;
                                         }
                                     }
-                                    reader.Skip();
                                 }
                             }
                             else
@@ -572,7 +571,6 @@ namespace DevTool
                                         reader.Read();
                                         break;
                                     }
-                                    reader.Skip();
                                 }
                             }
                             else
