@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
-using ZenvoNex;
 using GasketAsmLib;
-using QualaVik;
 
 namespace Mc33816Asm
 {
@@ -23,6 +21,9 @@ namespace Mc33816Asm
 		private int _lineNum;
 
 		private uint _typeId;
+
+		// first data RAM address of the bank; banks follow one another in data RAM
+		private int _dataAddress;
 
 		public string Name
 		{
@@ -65,6 +66,18 @@ namespace Mc33816Asm
 			set
 			{
 				_typeId = value;
+			}
+		}
+
+		public int DataAddress
+		{
+			get
+			{
+				return _dataAddress;
+			}
+			set
+			{
+				_dataAddress = value;
 			}
 		}
 

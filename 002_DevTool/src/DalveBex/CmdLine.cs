@@ -589,9 +589,8 @@ namespace DalveBex
         {
             foreach (Arg arg in _args)
             {
-                // This is a flag with no value, so it must match the whole argument exactly,
-                // including case.
-                if (arg._isUsed == false && arg.Get == CMD_LINE_NETWORK_LICENSE_CHECKIN)
+                // This is a flag with no value, so it must match the whole argument.
+                if (arg._isUsed == false && arg.Get.ToLower () == CMD_LINE_NETWORK_LICENSE_CHECKIN)
                 {
                     if (_networkCheckin == true)
                     {
@@ -667,10 +666,10 @@ namespace DalveBex
              */
             foreach (Arg arg in _args)
             {
-                // The first argument not starting with '-' is taken as the source file. Only the
-                // first one is taken, so any further non-option argument stays unused and is
-                // reported as invalid by the final loop.
-                if (arg.Get[0] != '-')
+                // The first argument not starting with '-', other than the help option '?', is
+                // taken as the source file. Only the first one is taken, so any further non-option
+                // argument stays unused and is reported as invalid by the final loop.
+                if (arg.Get[0] != '-' && arg.Get != CMD_LINE_PRINT_HELP3)
                 {
                     arg._isUsed = true;
                     Program._sourceFile = new FileName (arg.Get);
