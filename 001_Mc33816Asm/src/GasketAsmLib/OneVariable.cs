@@ -22,6 +22,14 @@ namespace GasketAsmLib
 			}
 		}
 
+		public string TypeName
+		{
+			get
+			{
+				return _typeName;
+			}
+		}
+
 		public OneVariable(string name, GasketSymbolType symbolType, string typeName, FileName fileName, int lineNum, int offset, int size, int typeId)
 		{
 			_name = name;

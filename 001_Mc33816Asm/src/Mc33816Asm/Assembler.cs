@@ -130,6 +130,14 @@ namespace Mc33816Asm
 			{
 				Gasket.Error("Unable to open .bin file '" + binFileName.Read() + "' for writing", ErrorCode.WritingBinFileCannotOpen);
 			}
+			if (!Program._keyFileName.IsEmpty())
+			{
+				CipBinFile.Write(Program._keyFileName, binFileName, new FileName(_outputBase.Read() + "_cip.bin"));
+			}
+			if (CmdLine.OutputSymbolXml)
+			{
+				SymbolXmlFile.Write(new FileName(_outputBase.Read() + ".symbol.xml"), _labelAddress, _dataBankList);
+			}
 		}
 
 		#region Preprocessing
