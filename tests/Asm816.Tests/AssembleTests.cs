@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Text.RegularExpressions;
 using Xunit;
 
 namespace Asm816.Tests
@@ -49,6 +50,32 @@ namespace Asm816.Tests
             Assert.Contains("Asm816 SUCCESS : m.psc --> m.bin", r.Output);
             // cwer Run start row1; cwer Idle tc1 row5; wait row15; cwer Back _start row3; wait row3; jmpr Idle
             Assert.Equal("e523 e0bf 0411 e462 0404 08fb", Words(Path.Combine(dir, "m.bin")));
+        }
+
+        [Fact]
+        public void WritesElfWithCodeSymbolsAndCompilerString()
+        {
+            string dir = Run.NewFolder("t.psc", "uint16 speed;\nwait row1;\nstart: load speed r1 _ofs; wait row2;\nloop: store speed r2 _ofs;\njmpr loop;\n");
+            Run r = Run.Asm816(dir, "t.psc");
+            Assert.Equal(0, r.ExitCode);
+
+            string elf = Path.Combine(dir, "t.elf");
+            var psi = new System.Diagnostics.ProcessStartInfo("readelf", "-h -S -s -p .comment " + elf) { UseShellExecute = false, RedirectStandardOutput = true };
+            string output;
+            using (var p = System.Diagnostics.Process.Start(psi))
+            {
+                output = p.StandardOutput.ReadToEnd();
+                p.WaitForExit();
+            }
+            Assert.Contains("ELF32", output);
+            Match text = Regex.Match(output, @"\] \.text\s+PROGBITS\s+\w+ (\w+) (\w+)");
+            Assert.True(text.Success, output);
+            byte[] bin = File.ReadAllBytes(Path.Combine(dir, "t.bin"));
+            Assert.Equal(bin, File.ReadAllBytes(elf).Skip(Convert.ToInt32(text.Groups[1].Value, 16)).Take(Convert.ToInt32(text.Groups[2].Value, 16)));
+            Assert.Matches(@"00000000 +2 OBJECT +GLOBAL DEFAULT +ABS t\n", output);
+            Assert.Matches(@"00000001 +0 NOTYPE +GLOBAL DEFAULT +1 start\n", output);
+            Assert.Matches(@"00000003 +0 NOTYPE +GLOBAL DEFAULT +1 loop\n", output);
+            Assert.Matches(@"\]  Asm816 V1\.00A\n", output);
         }
 
         [Theory]

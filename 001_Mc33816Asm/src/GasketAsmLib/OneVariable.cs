@@ -22,6 +22,14 @@ namespace GasketAsmLib
 			}
 		}
 
+		public GasketSymbolType SymbolType
+		{
+			get
+			{
+				return _symbolType;
+			}
+		}
+
 		public OneVariable(string name, GasketSymbolType symbolType, string typeName, FileName fileName, int lineNum, int offset, int size, int typeId)
 		{
 			_name = name;

@@ -126,6 +126,7 @@ namespace Mc33816Asm
 
     ReadingPscFileCannotOpen = 313,
     WritingDfiListingFileCannotOpen = 314,
+    WritingElfDwarfFileError = 315,
 
     /// <summary>
     /// Command line codes start at 400; the numbers are not contiguous.

@@ -108,27 +108,74 @@ namespace Mc33816Asm
 		}
 
 		/// <summary>
-		/// Every output of a successful assembly is written here: the .bin from _image; the
-		/// code labels (_labelAddress), the data banks (_dataBankList, their DataAddress and
-		/// Members) and the source file and line of each word (_image) are at hand for more.
+		/// Every output of a successful assembly is written here: the .bin from _image, then the
+		/// .elf from it, the code labels (_labelAddress), the data banks (_dataBankList, their
+		/// DataAddress and Members) and the source file and line of each word (_image).
 		/// </summary>
 		private void WriteOutputs(FileName binFileName)
 		{
+			byte[] code = new byte[2 * _image.Count];
+			for (int address = 0; address < _image.Count; address++)
+			{
+				// most significant byte first
+				code[2 * address] = (byte)(_image[address].Opcode >> 8);
+				code[2 * address + 1] = (byte)_image[address].Opcode;
+			}
 			try
 			{
 				using (FileStream binStream = new FileStream(binFileName.Read(), FileMode.Create))
 				{
-					foreach (OneOpcode opcode in _image)
-					{
-						// most significant byte first
-						binStream.WriteByte((byte)(opcode.Opcode >> 8));
-						binStream.WriteByte((byte)opcode.Opcode);
-					}
+					binStream.Write(code, 0, code.Length);
 				}
 			}
 			catch
 			{
 				Gasket.Error("Unable to open .bin file '" + binFileName.Read() + "' for writing", ErrorCode.WritingBinFileCannotOpen);
+			}
+			WriteElfDwarf(code);
+		}
+
+		/// <summary>
+		/// Writes <base>.elf through Gasket's debug-file writer: the compiler string, a struct type
+		/// and a symbol per data bank, the code labels, a line entry per code word, the code image.
+		/// Stops at the first FAIL.
+		/// </summary>
+		private void WriteElfDwarf(byte[] code)
+		{
+			FileName elfFileName = new FileName(_outputBase.Read() + ".elf");
+			bool isPass = Gasket.SetCompilerString(Program.NameAndVersion()) == PASSFAIL.PASS;
+			foreach (OneDataBank dataBank in _dataBankList)
+			{
+				List<string> memberNames = dataBank.Members.ConvertAll(ov => ov.Name);
+				List<GasketSymbolType> symTypes = dataBank.Members.ConvertAll(ov => ov.SymbolType);
+				List<uint> typeIds = memberNames.ConvertAll(name => 0u);
+				List<uint> offsets = new List<uint>();
+				for (int i = 0; i < memberNames.Count; i++)
+				{
+					offsets.Add((uint)(2 * i));		// in bytes, each member being 2 bytes
+				}
+				uint typeId = 0;
+				isPass = isPass && Gasket.AddGlobalStructUnionType(dataBank.FileName, dataBank.Name, true, memberNames, symTypes, typeIds, offsets, (uint)(2 * memberNames.Count), out typeId) == PASSFAIL.PASS;
+				dataBank.TypeId = typeId;
+			}
+			foreach (OneDataBank dataBank in _dataBankList)
+			{
+				isPass = isPass && Gasket.AddGlobalSymbol(dataBank.FileName, dataBank.Name, GasketSymbolStorageClass.GSSC_None, GasketSymbolType.GST_Struct, GasketSymbolAddressMode.GSAM_None, dataBank.TypeId, (uint)dataBank.DataAddress) == PASSFAIL.PASS;
+			}
+			foreach (KeyValuePair<string, int> label in _labelAddress)
+			{
+				FileName fileName = (label.Value < _image.Count) ? _image[label.Value].FileName : null;
+				isPass = isPass && Gasket.AddGlobalSymbol(fileName, label.Key, GasketSymbolStorageClass.GSSC_None, GasketSymbolType.GST_Label, GasketSymbolAddressMode.GSAM_None, 0, (uint)label.Value) == PASSFAIL.PASS;
+			}
+			for (int address = 0; address < _image.Count; address++)
+			{
+				isPass = isPass && Gasket.AddLineNumberEntry(_image[address].FileName, (uint)_image[address].LineNum, (uint)address) == PASSFAIL.PASS;
+			}
+			isPass = isPass && Gasket.WriteCodeImage(GasketTargetType.GTT_MC33816, code, code.Length) == PASSFAIL.PASS;
+			isPass = isPass && Gasket.OutputElfDwarfFile(elfFileName, GasketTargetType.GTT_MC33816) == PASSFAIL.PASS;
+			if (!isPass)
+			{
+				Gasket.Error("Unable to write ELF/DWARF file '" + elfFileName.Read() + "'", ErrorCode.WritingElfDwarfFileError);
 			}
 		}
 

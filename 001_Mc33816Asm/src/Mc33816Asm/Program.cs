@@ -64,11 +64,19 @@ namespace Mc33816Asm
             Console.WriteLine(Help);
         }
 
-        public static void OutputVersion()
+        /// <summary>
+        /// the assembler's name and version, e.g. Asm816 V1.00A
+        /// </summary>
+        public static string NameAndVersion()
         {
             int verHi, verLo, verBuild;
             SolreTec.GetProductVersion(out verHi, out verLo, out verBuild);
-            Console.WriteLine("Asm816 V{0}.{1,2:D2}{2}                  Northwind Tools              (C) 2007-" + DateTime.Now.ToString("yyyy"), verHi, verLo, (char)verBuild);
+            return String.Format("Asm816 V{0}.{1,2:D2}{2}", verHi, verLo, (char)verBuild);
+        }
+
+        public static void OutputVersion()
+        {
+            Console.WriteLine(NameAndVersion() + "                  Northwind Tools              (C) 2007-" + DateTime.Now.ToString("yyyy"));
         }
 
         static void Main(string[] args)
