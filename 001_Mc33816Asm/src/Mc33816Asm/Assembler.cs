@@ -135,7 +135,7 @@ namespace Mc33816Asm
 			}
 			if (!Program._keyFileName.IsEmpty())
 			{
-				CipBinFile.Write(Program._keyFileName, binFileName, new FileName(_outputBase.Read() + "_cip.bin"));
+				CipBinFile.Write(Program._keyFileName, code, new FileName(_outputBase.Read() + "_cip.bin"));
 			}
 			if (CmdLine.OutputSymbolXml)
 			{

@@ -14,9 +14,10 @@ namespace Mc33816Asm
 
         /// <summary>
         /// The key file holds two lines of hex: the 80-bit key and the 64-bit initial value.
-        /// A missing or malformed key file writes nothing.
+        /// A missing or malformed key file writes nothing. code, the bytes of the .bin file, is
+        /// left as it is.
         /// </summary>
-        public static PASSFAIL Write(FileName keyFileName, FileName binFileName, FileName cipBinFileName)
+        public static PASSFAIL Write(FileName keyFileName, byte[] code, FileName cipBinFileName)
         {
             string keyBits, initValueBits;
             try
@@ -31,16 +32,7 @@ namespace Mc33816Asm
                 return PASSFAIL.FAIL;
             }
 
-            byte[] image;
-            try
-            {
-                image = File.ReadAllBytes(binFileName.Read());
-            }
-            catch
-            {
-                Gasket.Error("Unable to read .bin file  '" + binFileName.Read() + "'  for encryption", ErrorCode.WritingCipBinFileUnknownError);
-                return PASSFAIL.FAIL;
-            }
+            byte[] image = (byte[])code.Clone();
             Encrypt(keyBits, initValueBits, image);
 
             try
