@@ -26,20 +26,14 @@ namespace Sellezo.Tests
             Assert.Contains("unregistered copy\ndemo\n", r.Output.Replace("\r", ""));
         }
 
-        [Fact]
-        public void NetworkCheckoutIsRefused()
+        [Theory]
+        [InlineData("-networkCheckout=2030:01:01:00:00", "-networkCheckout failed: network licence server refused checkout until 2030-01-01 00:00")]
+        [InlineData("-networkCheckin", "-networkCheckin failed: network licence server refused checkin")]
+        public void NetworkCheckoutAndCheckinAreRefused(string option, string message)
         {
-            Run r = Run.Sellezo(Run.NewFolder(), "-networkCheckout=2030:01:01:00:00");
+            Run r = Run.Sellezo(Run.NewFolder(), option);
             Assert.Equal(1, r.ExitCode);
-            Assert.Contains("SELLEZO ERROR [110] : -networkCheckout failed: network licence server refused checkout until 2030-01-01 00:00", r.Output);
-        }
-
-        [Fact]
-        public void NetworkCheckinIsRefused()
-        {
-            Run r = Run.Sellezo(Run.NewFolder(), "-networkCheckin");
-            Assert.Equal(1, r.ExitCode);
-            Assert.Contains("SELLEZO ERROR [110] : -networkCheckin failed: network licence server refused checkin", r.Output);
+            Assert.Contains("SELLEZO ERROR [110] : " + message, r.Output);
         }
 
         [Fact]
