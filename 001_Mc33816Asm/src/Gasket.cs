@@ -361,7 +361,11 @@ class Gasket
                 string sFileName;
                 if (Mc33816Asm.CmdLine.ListAbsoluteFilePath == true)
                 {
-                    sFileName = fileName.Read();
+                    // A fresh copy is made absolute, so the caller's name is left as it is.
+                    FileName absolute = new FileName();
+                    absolute.Open(fileName.Read());
+                    absolute.MakeAbsolutePath();
+                    sFileName = absolute.Read();
                 }
                 else
                 {

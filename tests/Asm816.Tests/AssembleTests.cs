@@ -102,8 +102,38 @@ namespace Asm816.Tests
             Run r = Run.Asm816(dir, "e.psc");
             Assert.NotEqual(0, r.ExitCode);
             Assert.Contains(message, r.Output);
-            Assert.Contains("Asm816 FAILURE ( 1 Errors ) : 'e.psc' did not assemble", r.Output);
+            Assert.Matches(@"Asm816 FAILURE \( 1 Errors(, 1 Warnings)? \) : 'e.psc' did not assemble", r.Output);
             Assert.False(File.Exists(Path.Combine(dir, "e.bin")));
+        }
+
+        [Fact]
+        public void MsgPathAbsNamesSourcesAndIncludesByAbsolutePath()
+        {
+            string dir = Run.NewFolder();
+            Directory.CreateDirectory(Path.Combine(dir, "sub"));
+            Directory.CreateDirectory(Path.Combine(dir, "inc"));
+            File.WriteAllText(Path.Combine(dir, "sub", "err.psc"), "wait row1;\nfoo r1;\n");
+            File.WriteAllText(Path.Combine(dir, "sub", "m.psc"), "#include \"e.def\"\nwait row1;\n");
+            File.WriteAllText(Path.Combine(dir, "inc", "e.def"), "\nbar r1;\n");
+
+            Assert.Contains("file \"err.psc\" line 2:", Run.Asm816(dir, "sub/err.psc").Output);
+            Assert.Contains("file \"" + Path.Combine(dir, "sub", "err.psc") + "\" line 2:", Run.Asm816(dir, "-msgPath=ABS", "sub/err.psc").Output);
+            Assert.Contains(Path.Combine(dir, "inc", "e.def") + ":2: ERROR", Run.Asm816(dir, "-msgPath=ABS", "-msgStyle=GNU", "-i=inc", "sub/m.psc").Output);
+        }
+
+        [Theory]
+        [InlineData("", "WARNING [156] file \"w.psc\" line 1: label 'START'", "Asm816 SUCCESS ( 1 Warnings ) : w.psc --> w.bin", 0)]
+        [InlineData("-warnDis=156", null, "Asm816 SUCCESS : w.psc --> w.bin", 0)]
+        [InlineData("-strict", "ERROR [156] file \"w.psc\" line 1: label 'START'", "Asm816 FAILURE ( 1 Errors ) : 'w.psc' did not assemble", 1)]
+        public void LabelNoBranchNamesWarnsUnlessDisabledAndFailsUnderStrict(string option, string message, string summary, int exitCode)
+        {
+            string dir = Run.NewFolder("w.psc", "START: wait row1;\nLOOP: jmpr LOOP;\n");
+            Run r = Run.Asm816(dir, option, "w.psc");
+            Assert.Equal(exitCode, r.ExitCode);
+            Assert.Equal(message != null, r.Output.Contains("[156]"));
+            Assert.Contains(message ?? summary, r.Output);
+            Assert.Contains(summary, r.Output);
+            Assert.Equal(exitCode == 0, File.Exists(Path.Combine(dir, "w.bin")));
         }
     }
 }

@@ -47,6 +47,9 @@ namespace Asm816.Tests
                 File.ReadAllText(Path.Combine(dir, "a.psc")));
             Assert.Equal("#define B 7\n", File.ReadAllText(Path.Combine(dir, "x.dfi")));
             Assert.Equal("#define B 7;\n", File.ReadAllText(Path.Combine(dir, "x.orig.dfi")));
+            string[] lines = r.Output.Split('\n');
+            Assert.Single(lines, l => l.StartsWith("Converted include file 'x.dfi'"));
+            Assert.Single(lines, l => l.StartsWith("a.dfi -> a.psc"));
         }
     }
 }

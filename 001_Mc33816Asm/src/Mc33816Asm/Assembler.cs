@@ -34,6 +34,7 @@ namespace Mc33816Asm
 		// one per statement, extended ones still unsettled
 		private List<OneOpcode> _opcodeList = new List<OneOpcode>();
 		private Dictionary<string, int> _labelIndex = new Dictionary<string, int>();		// label -> index of the statement it stands before
+		private Dictionary<string, SourceLine> _labelLine = new Dictionary<string, SourceLine>();	// label -> the line it is defined on
 		private HashSet<OneOpcode> _farSet = new HashSet<OneOpcode>();					// extended statements that take the far form
 		private List<int> _addressList = new List<int>();
 
@@ -100,6 +101,13 @@ namespace Mc33816Asm
 				Gasket.Error("the code takes " + _image.Count + " words, more than the " + CODE_RAM_SIZE + "-word code RAM", _image[CODE_RAM_SIZE].FileName, _image[CODE_RAM_SIZE].LineNum, ErrorCode.MaxCodeSizeExceeded);
 			}
 			Resolve();
+			foreach (KeyValuePair<string, SourceLine> label in _labelLine)
+			{
+				if (!_image.Exists(o => o.Label == label.Key && o._fixupType == FixupType.CODE_LABEL))
+				{
+					Gasket.Warning("label '" + label.Key + "' is never used in a branch instruction", label.Value._fileName, label.Value._lineNum, ErrorCode.JumpLabelUnused);
+				}
+			}
 			if (Gasket.ErrorCnt == 0)
 			{
 				WriteOutputs(binFileName);
@@ -450,6 +458,7 @@ namespace Mc33816Asm
 				return;
 			}
 			_labelIndex.Add(name, _opcodeList.Count);
+			_labelLine.Add(name, line);
 		}
 
 		private void ParseStatement(string statement, SourceLine line)

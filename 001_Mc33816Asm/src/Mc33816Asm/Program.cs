@@ -108,7 +108,7 @@ namespace Mc33816Asm
                     FileName pscFile = new FileName();
                     pscFile.MakeNewExtension(sourceFile, "psc");
                     ConvertDfi convertDfi = new ConvertDfi();
-                    if (convertDfi.Convert(sourceFile, pscFile, false, true, true) == PASSFAIL.PASS)
+                    if (convertDfi.Convert(sourceFile, pscFile, true, true, true) == PASSFAIL.PASS)
                     {
                         convertDfi.Convert(sourceFile, pscFile, false, true, false);
                     }
