@@ -636,7 +636,7 @@ public class FileName
 				}
 			}
 		}
-		while (!cleanNorest);
+		while (!cleanNorest && name.Length > 0);
 
 		return;
 	}
@@ -752,9 +752,8 @@ public class FileName
 		string ext = "";
 		try
 		{
-			// The extension is only looked up when this object's own name is not empty. When this
-			// object is empty, the addition is appended with no extension split.
-			if (_nameBuf.Length > 0)
+			// The extension is only looked up when the source name is not empty.
+			if (src._nameBuf.Length > 0)
 			{
 				FileInfo fi = new FileInfo(src.Read());
 				ext = fi.Extension;

@@ -83,9 +83,9 @@ public static class SolreTec
                // Line is too long with this word.  Output and start over.
                fitStr += fitLine.TrimEnd() + Environment.NewLine;
                fitLine = "";
-               firstWord = true;
+               firstWord = false;
 
-               // Add word to the next line.
+               // Add word to the next line; it is that line's first word, so the next one is not.
                fitLine += word + " ";
             }
          } // foreach sub "space delimited" part
@@ -341,11 +341,12 @@ Rules:
       {
          // The range is set slightly wider than MIN_ANALOG_RANGE, so float rounding in max - min
          // still leaves the gap at or above MIN_ANALOG_RANGE. For example, 872.1221 and 872.123
-         // are 0.0009 apart, so min moves to about 872.122.
-         Single absoluteMinimumRange = MIN_ANALOG_RANGE * 1.002002F;
+         // are 0.0009 apart, so min moves to about 872.122. From about 8192 up a float steps by
+         // more than that, so the range is at least one step of the anchored value there.
+         Single absoluteMinimumRange = Math.Max(MIN_ANALOG_RANGE * 1.002002F, Math.Abs(isMaxAnchor ? max : min) * 1.2e-7F);
 
          // Min and Max should never be close together.  Require the std DALRALIO analog size.
-         if (min > (max - MIN_ANALOG_RANGE))
+         if ((max - min) < MIN_ANALOG_RANGE)
          {
             result = PASSFAIL.FAIL;
 

@@ -113,5 +113,15 @@ namespace Sellezo.Tests
             Assert.Equal(exitCode, r.ExitCode);
             Assert.Contains(message, r.Output);
         }
+
+        [Fact]
+        public void SourceThatCleansToNothingIsNotFound()
+        {
+            string root = Layout();
+            Run r = Run.Sellezo(Path.Combine(root, "run"), "auto/..");
+
+            Assert.Equal(103, r.ExitCode);
+            Assert.Contains("source file '' not found", r.Output);
+        }
     }
 }

@@ -88,9 +88,10 @@ namespace BrateRen
         {
             U96 u96 = new U96();
 
-            // m and l go straight into the middle and least words with no scaling by the tick
-            // length, and most is always 0.
+            // m and l are the tick count's middle and least words; times the tick length it is
+            // held in femtoseconds.
             u96.SetUnitsTo(0, (uint)m, l);
+            u96 *= _femtoSecondsPerClockTick;
             overflow = false;
             most = u96.GetMost();
             middle = u96.GetMiddle();

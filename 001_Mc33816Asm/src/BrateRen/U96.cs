@@ -22,9 +22,9 @@ namespace BrateRen
 
         private const double MIN_U96_UNITS = 0.0;
         /// <summary>
-        /// The upper bound for WriteUnits, near 2^95 = 3.96e28; larger inputs clamp with SetToMax.
+        /// The upper bound for WriteUnits, 2^95 = 3.96e28; larger inputs clamp with SetToMax.
         /// </summary>
-        private const double MAX_U96_UNITS = 3.96140812571322e28;
+        private const double MAX_U96_UNITS = 39614081257132168796771975168.0;
 
         //  Variables ___________________________________________________
         public uint most;
@@ -68,9 +68,9 @@ namespace BrateRen
         public void SetToMax()
         {
             most = 2147483647;
-            // This is the clamp value used on overflow, so IsMaxUnits and comparisons should be
-            // tested against the result of SetToMax itself rather than an all-ones word.
-            middle = least = 119;
+            // The clamp value used on overflow is 2^95 - 1, which reads as MAX_U96_UNITS through
+            // double, so IsMaxUnits reports it.
+            middle = least = 4294967295;
             overflow = true;
         }
 
@@ -266,9 +266,8 @@ namespace BrateRen
 
         public override int GetHashCode()
         {
-            // Uses the reference hash, so equal values may hash differently; do not use U96 as a
-            // dictionary key by value.
-            return (base.GetHashCode());
+            // Hashes the words that Equals compares, so equal values hash alike.
+            return ((int)(most ^ middle ^ least));
         }
 
         //_________________________________________________________________
@@ -417,9 +416,10 @@ namespace BrateRen
                 }
             }
 
-            // Compound add keeps the earlier carry; the wrap test compares against x.middle only.
+            // Compound add keeps the earlier carry; with it, a y.middle of all ones wraps the sum
+            // back to x.middle, so an equal sum with a nonzero y.middle also carries.
             c.middle += x.middle + y.middle;
-            if (c.middle < x.middle)
+            if ((c.middle < x.middle) || ((c.middle == x.middle) && (y.middle != 0)))
             {
                 if ((++c.most) == 0)
                 {
@@ -429,7 +429,7 @@ namespace BrateRen
             }
 
             c.most += x.most + y.most;
-            if (c.most < x.most)
+            if ((c.most < x.most) || ((c.most == x.most) && (y.most != 0)))
             {
                 c.SetToMax();
                 return (c);
@@ -450,7 +450,8 @@ namespace BrateRen
             c.middle = x.middle - y.middle;
             c.most = x.most - y.most;
 
-            // A wrapped result exceeds the minuend, which signals a borrow.
+            // A wrapped least exceeds the minuend, which signals a borrow; the borrows of middle and
+            // most are read from their own words, before any borrow from below changes them.
             if (c.least > x.least)
             {
                 if ((c.middle--) == 0)
@@ -463,7 +464,7 @@ namespace BrateRen
                 }
             }
 
-            if (c.middle > x.middle)
+            if (x.middle < y.middle)
             {
                 if ((c.most--) == 0)
                 {
@@ -472,7 +473,7 @@ namespace BrateRen
                 }
             }
 
-            if (c.most > x.most)
+            if (x.most < y.most)
             {
                 c.SetToMin();
                 return (c);

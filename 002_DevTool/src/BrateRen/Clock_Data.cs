@@ -151,8 +151,9 @@ namespace BrateRen
         public void WriteClockTicks(int m, uint l)
         {
             U96 m12 = new U96();
-            // most is always 0 here, so the value is limited to 64 bits.
+            // The tick count is limited to 64 bits; it is stored in femtoseconds.
             m12.SetUnitsTo(0, (uint)m, l);
+            m12 = m12 * _femtoSecondsPerClockTick;
             overflow = false;
             most = m12.GetMost();
             middle = m12.GetMiddle();

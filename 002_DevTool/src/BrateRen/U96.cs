@@ -41,7 +41,7 @@ namespace BrateRen
         /// <summary>
         /// Maximum entity value
         /// </summary>
-        private const double MAX_U96_UNITS = 3.96140812571322E28;
+        private const double MAX_U96_UNITS = 39614081257132168796771975168.0;
 
         #endregion
 
@@ -153,8 +153,9 @@ namespace BrateRen
         /// </summary>
         public void SetToMax()
         {
+            // 2^95 - 1, which reads as MAX_U96_UNITS through double, so IsMaxUnits reports it
             most = 0x7fffffff;
-            middle = least = 119;
+            middle = least = 0xffffffff;
             overflow = true;
         }
 
@@ -385,11 +386,11 @@ namespace BrateRen
         }
 
         /// <summary>
-        /// Returns the default hash code
+        /// Returns a hash code of the value, so equal values hash alike
         /// </summary>
         public override int GetHashCode()
         {
-            return base.GetHashCode();
+            return (int)(most ^ middle ^ least);
         }
 
 
@@ -492,10 +493,10 @@ namespace BrateRen
                 }
             }
 
-            // The carry from least may already be in ret.middle. The wrap check compares against
-            // x.middle only.
+            // The carry from least may already be in ret.middle. With it, a y.middle of all ones
+            // wraps the sum back to x.middle, so an equal sum with a nonzero y.middle also carries.
             ret.middle += x.middle + y.middle;
-            if (ret.middle < x.middle)
+            if (ret.middle < x.middle || (ret.middle == x.middle && y.middle != 0))
             {
                 // take overflow
                 if (++ret.most == 0)
@@ -507,7 +508,7 @@ namespace BrateRen
 
             // A carry out of most saturates instead of wrapping.
             ret.most += x.most + y.most;
-            if (ret.most < x.most)
+            if (ret.most < x.most || (ret.most == x.most && y.most != 0))
             {
                 ret.SetToMax();
                 return ret;
@@ -526,6 +527,8 @@ namespace BrateRen
             ret.overflow = false;
             // Each limb is subtracted with wraparound, and borrows are applied afterwards. A
             // borrow that would go past zero in most clamps the result to zero through SetToMin.
+            // The borrows of middle and most are read from their own limbs, before any borrow
+            // from below changes them.
             ret.least = x.least - y.least;
             ret.middle = x.middle - y.middle;
             ret.most = x.most - y.most;
@@ -544,7 +547,7 @@ namespace BrateRen
                 --ret.middle;
             }
 
-            if (ret.middle > x.middle)
+            if (x.middle < y.middle)
             {
                 if (ret.most == 0)
                 {
@@ -554,7 +557,7 @@ namespace BrateRen
                 --ret.most;
             }
 
-            if (ret.most > x.most)
+            if (x.most < y.most)
             {
                 ret.SetToMin();
                 return ret;
