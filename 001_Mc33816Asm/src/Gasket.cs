@@ -448,10 +448,10 @@ class Gasket
             }
             else
             {
-                ret = System.Text.Encoding.ASCII.GetString(bytes);
-                // Removes the zero padding of the fixed-size native buffer. Any text after an
-                // embedded zero is kept.
-                ret = ret.Trim(new char[] { '\0' });
+                // The name ends at the first zero byte; what follows it in the fixed-size native
+                // buffer, padding or the rest of a longer name passed in, is not part of it.
+                int len = Array.IndexOf(bytes, (byte)0);
+                ret = System.Text.Encoding.ASCII.GetString(bytes, 0, len < 0 ? bytes.Length : len);
     }
             return ret;
     }

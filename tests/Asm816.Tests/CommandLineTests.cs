@@ -51,5 +51,14 @@ namespace Asm816.Tests
             Assert.Single(lines, l => l.StartsWith("Converted include file 'x.dfi'"));
             Assert.Single(lines, l => l.StartsWith("a.dfi -> a.psc"));
         }
+
+        [Fact]
+        public void ConvertDfiKeepsCodeAfterAClosedComment()
+        {
+            string dir = Run.NewFolder("a.dfi", "load A r0 _ofs; *c* store A r0 _ofs;\n*one* x *two* y\n");
+            Run r = Run.Asm816(dir, "-convertDfi", Path.Combine(dir, "a.dfi"));
+            Assert.Equal(0, r.ExitCode);
+            Assert.Equal("load A r0 _ofs; /*c*/ store A r0 _ofs;\n/*one*/ x /*two*/ y\n", File.ReadAllText(Path.Combine(dir, "a.psc")));
+        }
     }
 }

@@ -31,6 +31,27 @@ namespace Asm816.Tests
         }
 
         [Fact]
+        public void CreateXmlHelpEscapesMarkupCharacters()
+        {
+            string dir = Run.NewFolder("Mc33816Instructions.xml", "<instruction_set><instruction name=\"wait\" opcode=\"000001\" parameters=\"rows\" full_name=\"Wait on rows\" extended=\"false\">"
+                + "<syntax>Waits while a &lt; b &amp; c.</syntax><example>wait r&amp;1;</example>"
+                + "<parameter type=\"enum_5bit\" offset=\"0\" arg_name=\"rows\" string_references=\"1\"><StringCombination name=\"r&amp;1\" code=\"0b00001\" description=\"rows 1 &amp; 2\"/></parameter>"
+                + "</instruction></instruction_set>");
+            Directory.CreateDirectory(Path.Combine(dir, "help"));
+            foreach (string file in new[] { "Asm816.exe", "Mtdt_dll.dll" })
+            {
+                File.Copy(Path.Combine(System.AppDomain.CurrentDomain.BaseDirectory, file), Path.Combine(dir, file));
+            }
+            Run r = Run.Exe(Path.Combine(dir, "Asm816.exe"), dir, "-createXmlHelp=" + Path.Combine(dir, "help"));
+            Assert.Equal(0, r.ExitCode);
+            XmlDocument doc = new XmlDocument();
+            doc.Load(Path.Combine(dir, "help", "_wait.xml"));
+            Assert.Equal("Waits while a < b & c.", doc.SelectSingleNode("//para/text").InnerText);
+            Assert.Equal("wait r&1;", doc.SelectSingleNode("//para[text='Example']/following-sibling::para[1]").InnerText);
+            Assert.Equal(new[] { "r&1", "rows 1 & 2" }, new[] { doc.SelectNodes("//td")[0].InnerText, doc.SelectNodes("//td")[1].InnerText });
+        }
+
+        [Fact]
         public void Verbosity9ListsTheLoadedSet()
         {
             string dir = Run.NewFolder("a.psc", "");

@@ -157,6 +157,8 @@ namespace Mc33816Asm
     CmdLineKeyFileNameMultiple = 426,
     CmdLineKeyFileNameInvalid = 427,
     CmdLinePathNameInvalid = 428,
+    CmdLineManCannotOpen = 429,
+    CmdLineConvertDfiMultiple = 430,
 
     /// <summary>
     /// Value is part of the reported code, so existing numbers should not be renumbered.

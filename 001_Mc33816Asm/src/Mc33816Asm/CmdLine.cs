@@ -264,7 +264,14 @@ namespace Mc33816Asm
                             {
                                 FileName fileName = new FileName(Application.ExecutablePath);
                                 fileName.MakeNewFilename(fileName, "asm816_ref_manual.chm");
-                                Process.Start(fileName.Read());             // manual is in full path
+                                try
+                                {
+                                    Process.Start(fileName.Read());             // manual is in full path
+                                }
+                                catch
+                                {
+                                    Gasket.FatalError("Unable to open the reference manual '" + fileName.Read() + "'", ErrorCode.CmdLineManCannotOpen, false);
+                                }
                                 Environment.Exit(0);
                             }
                         }
@@ -432,7 +439,7 @@ namespace Mc33816Asm
                     {
                         if (Program._convertDfi)
                         {
-                            Gasket.FatalError("multiple -convertDfi command line options found", ErrorCode.CmdLineKeyFileNameMultiple, true);
+                            Gasket.FatalError("multiple -convertDfi command line options found", ErrorCode.CmdLineConvertDfiMultiple, true);
                         }
                         else
                         {

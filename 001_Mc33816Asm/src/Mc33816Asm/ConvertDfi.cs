@@ -110,6 +110,7 @@ namespace Mc33816Asm
         catch
         {
           Gasket.Error("Unable to open .psc source file  '" + outFile.Read() + "'  for writing", ErrorCode.WritingPscFileError);
+          iStreamFile.Close();
           return PASSFAIL.FAIL;
         }
       }
@@ -193,6 +194,11 @@ namespace Mc33816Asm
                   }
                   if(Convert(newInclude, include, true, false, definesPass) != PASSFAIL.PASS)
                   {
+                    iStreamFile.Close();
+                    if(oStreamFile != null)
+                    {
+                      oStreamFile.Close();
+                    }
                     return PASSFAIL.FAIL;
                   }
                   if(Program.Verbosity >= 2 && !suppressDoneMessage)
@@ -202,6 +208,7 @@ namespace Mc33816Asm
                 }
                 catch
                 {
+                  Gasket.Error("Unable to convert .dfi source include file  '" + include.Read() + "'", ErrorCode.WritingPscFileError);
                 }
               }
             }
@@ -234,17 +241,22 @@ namespace Mc33816Asm
           {
             String temp = "";
             strim = "";
-            for(int splitIndex = 0; splitIndex < (splitLen - 1); splitIndex +=2)
+            for(int splitIndex = 0; splitIndex < splitLen; splitIndex +=2)
             {
               // A segment that has a closing '*' after it becomes a block comment. The final
-              // unclosed segment becomes a line comment.
+              // unclosed segment becomes a line comment. Code after the last closed comment is
+              // kept as it is, less the appended space.
               if((splitIndex + 2) < splitLen)
               {
                 temp = temp + split[splitIndex] + "/*" + split[splitIndex + 1] + "*/";
               }
-              else
+              else if((splitIndex + 1) < splitLen)
               {
                 temp = temp + split[splitIndex] + "//" + split[splitIndex + 1];
+              }
+              else
+              {
+                temp = temp + split[splitIndex].Remove(split[splitIndex].Length - 1);
               }
               strim += split[splitIndex];
             }
@@ -343,6 +355,17 @@ namespace Mc33816Asm
       catch
       {
         Gasket.Error("Unable to convert .dfi source '" + inFile.Read() + "' to .psc", ErrorCode.WritingPscFileError);
+        iStreamFile.Close();
+        try
+        {
+          if(oStreamFile != null)
+          {
+            oStreamFile.Close();
+          }
+        }
+        catch
+        {
+        }
         return (PASSFAIL.FAIL);
       }
 
@@ -357,6 +380,8 @@ namespace Mc33816Asm
       }
       catch
       {
+        Gasket.Error("Unable to write .psc source file  '" + outFile.Read() + "'", ErrorCode.WritingPscFileError);
+        return PASSFAIL.FAIL;
       }
       if(Program.Verbosity >= 2 && !suppressDoneMessage)
       {

@@ -103,9 +103,8 @@ namespace Mc33816Asm
 			//	  <title translate="true">  WDMCTRLG - Wave DMA Control G Register</title>
 			writer.WriteStartElement("title");
 			writer.WriteAttributeString("translate", "true");
-			// WriteRaw writes the title without escaping, so characters such as & or < in the name
-			// pass into the file unchanged.
-			writer.WriteRaw(title);
+			// WriteString escapes characters such as & or < in the name.
+			writer.WriteString(title);
 			writer.WriteEndElement();
 
 			//	  <body>
@@ -117,7 +116,7 @@ namespace Mc33816Asm
 			writer.WriteStartElement("para");
 			writer.WriteAttributeString("styleclass", "Heading1");
 			writer.WriteAttributeString("translate", "true");
-			writer.WriteRaw(title);
+			writer.WriteString(title);
 			writer.WriteEndElement();		// para
 			writer.WriteEndElement();		// header
 
@@ -173,8 +172,7 @@ namespace Mc33816Asm
 
 				foreach (string orig in splits)
 				{
-					// Examples pass through HtmlFixup because WriteStyledText writes raw text and
-					// an apostrophe would otherwise go out unescaped.
+					// Examples pass through HtmlFixup to lose their leading and trailing white space.
 					string str = HtmlFixup(orig);
 					if (SolreTec.IsValidStr(str))
 					{
@@ -243,8 +241,9 @@ namespace Mc33816Asm
 			}
 
 			writer.WriteAttributeString("translate", "true");
-			// Raw write: the caller must supply text that is already valid markup.
-			writer.WriteRaw(str);
+			// WriteString escapes markup characters such as & and <, so the caller supplies plain
+			// text.
+			writer.WriteString(str);
 			writer.WriteEndElement();
 		}
 
@@ -333,8 +332,8 @@ namespace Mc33816Asm
 					writer.WriteAttributeString("styleclass", "Normal");
 					writer.WriteAttributeString("style", "margin-top:0px;" + " margin-bottom:0px;" + " line-height:1.0;");
 
-					// Descriptions are escaped for apostrophes like examples, but option names are
-					// written without that step.
+					// Descriptions are trimmed like examples, but option names are written without
+					// that step.
 					string description = HtmlFixup(stringCombination.Description);
 					WriteStyledText(writer, TextStyle.Normal, description);
 
@@ -363,7 +362,7 @@ namespace Mc33816Asm
 		private void WriteStandoutParagraph(XmlTextWriter writer, string text)
 		{
 			writer.WriteStartElement("para");
-			writer.WriteAttributeString("styleclass", "Normal");
+			writer.WriteAttributeString("styleclass", "Standout");
 			writer.WriteAttributeString("translate", "true");
 			WriteStyledText(writer, TextStyle.Standout, text);
 			writer.WriteEndElement();
@@ -391,14 +390,11 @@ namespace Mc33816Asm
 
 		private string HtmlFixup(string strIn)
 		{
-			// Remove leading and trailing white space
+			// Remove leading and trailing white space; WriteStyledText escapes markup characters,
+			// so none are replaced here.
 			string str = strIn.Trim();
 
-			// Replace single-tick with the apostrophe entity
-			string result = str.Replace("'", "&apos;");
-
-			// Only apostrophes are replaced; any other markup characters pass through unchanged.
-			return result;
+			return str;
 		}
 	}
 }

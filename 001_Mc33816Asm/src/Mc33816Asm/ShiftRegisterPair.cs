@@ -19,6 +19,7 @@ namespace Mc33816Asm
             // character of InitValue lands at index 0. Both inputs need at least 80 characters or
             // the copy throws.
             for (int i = 0; i < FsrLenght; i++) { sr[i] = temSR[FsrLenght - 1 - i]; }
+            LinearSR = "";
             foreach (char c in sr) { LinearSR = LinearSR + c.ToString(); }
 
             // The key is loaded reversed in the same way, so each tap index below counts from the
@@ -26,6 +27,7 @@ namespace Mc33816Asm
             temSR = cipherKey.ToCharArray();
             {
                 for (int i = 0; i < FsrLenght; i++) { sr[i] = temSR[FsrLenght - 1 - i]; }
+                NonlinearSR = "";
                 foreach (char c in sr) { NonlinearSR = NonlinearSR + c.ToString(); }
             }
         }

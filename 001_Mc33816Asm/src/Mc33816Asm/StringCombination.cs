@@ -150,9 +150,9 @@ namespace Mc33816Asm
 			{
 				try
 				{
-					// Parsed as base 2; on a parse failure the result is FAIL and val stays 0, so
-					// check the result before using val.
-					val = Convert.ToInt32(_codeStr, 2);
+					// Parsed as base 2, after the "0b" prefix if there is one; on a parse failure
+					// the result is FAIL and val stays 0, so check the result before using val.
+					val = Convert.ToInt32(_codeStr.StartsWith("0b") ? _codeStr.Substring(2) : _codeStr, 2);
 					result = PASSFAIL.PASS;
 				}
 				catch { }
