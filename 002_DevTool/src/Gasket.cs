@@ -2329,7 +2329,7 @@ class Gasket
     {
         if (Lock() != PASSFAIL.PASS)
         {
-            return PASSFAIL.PASS;
+            return PASSFAIL.FAIL;
         }
 
         int _res = (int) GasketPassFail.GPF_FAIL;
@@ -3809,8 +3809,8 @@ class Gasket
 					byte[] litBytes = SolreTec.ConvertStringToByteArray(enumstr, 1024*2 + 1);;
 
 					int litVal = 0;		
-					// Stops at the first literal that fails. The handle is released only if every
-					// read passed.
+					// Stops at the first literal that fails. The handle is then released here, and
+					// the failed read stays the result.
 					for (int k = 0; k < lit_cnt && rtn == PASSFAIL.PASS; k++)
 					{
 						_res = get_enum_literal_by_index(handle, k, litBytes, out litVal);
@@ -3819,6 +3819,10 @@ class Gasket
 						enumstr = SolreTec.ConvertByteArrayToString(litBytes);
 						enumLit.Add(enumstr);
 						enumLitVal.Add(litVal);
+					}
+					if (rtn != PASSFAIL.PASS)
+					{
+						release_enum_literal_handle(handle);
 					}
 				} // end if (rtn == PASSFAIL.PASS)
 
@@ -3920,6 +3924,10 @@ class Gasket
 						enumstr = SolreTec.ConvertByteArrayToString(litBytes);
 						enumLit.Add(enumstr);
 						enumLitVal.Add(litVal);
+					}
+					if (rtn != PASSFAIL.PASS)
+					{
+						release_enum_literal_handle(handle);
 					}
 				} // end if (rtn == PASSFAIL.PASS)
 
@@ -4114,8 +4122,8 @@ class Gasket
                 byte[] _name;
                 string name = "";
                 symNames = new List<string>();
-                // Stops at the first failed read. The handle is then not released, because the
-                // release below runs only while rtn is still PASS.
+                // Stops at the first failed read. The handle is then released here, and the failed
+                // read stays the result.
                 for (index = 0; index < symCnt && rtn == PASSFAIL.PASS; index++)
                 {
                     canExpand = 0;
@@ -4129,6 +4137,10 @@ class Gasket
                         symNames.Add(name);
                     }
                 } // for (index = 0; index < symCnt && rtn == PASSFAIL.PASS; index++)
+                if (rtn != PASSFAIL.PASS)
+                {
+                    release_global_variable_handle(targetIndex, handle);
+                }
             } // end if (rtn == PASSFAIL.PASS)
 
             if (rtn == PASSFAIL.PASS)
@@ -4386,7 +4398,7 @@ class Gasket
 
 	/// <summary>
 	/// Same pattern as GetGlobalSymbolNames for script variables. Names are unique in first-seen
-	/// order, and the handle is released only if every read passed.
+	/// order, and the handle is released even when a read fails.
 	/// </summary>
 	public static PASSFAIL GetScriptVariableNames(int targetIndex,
 		bool getAllDefs, // Bool: (non-zero/true) for all source and header script defined variables, if target known at this point, or (zero/false) only for top level source. 
@@ -4427,6 +4439,10 @@ class Gasket
                         symNames.Add(name);
                     }
                 } // for (index = 0; index < symCnt && rtn == PASSFAIL.PASS; index++)
+                if (rtn != PASSFAIL.PASS)
+                {
+                    release_script_variable_handle(targetIndex, handle);
+                }
             } // end if (rtn == PASSFAIL.PASS)
             
             if (rtn == PASSFAIL.PASS)

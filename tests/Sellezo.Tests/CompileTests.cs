@@ -113,5 +113,83 @@ namespace Sellezo.Tests
             Assert.Equal(exitCode, r.ExitCode);
             Assert.Contains(message, r.Output);
         }
+
+        [Fact]
+        public void AlternateEntryTablePutsEachHsrInItsOwnSlots()
+        {
+            string root = Layout("alt.etpuSmXml",
+                "<state_machine>\n" +
+                "<thread id=\"INIT\"><asynch_event id=\"hsr_1\"/></thread>\n" +
+                "<thread id=\"STOP\"><asynch_event id=\"hsr_2\"/></thread>\n" +
+                "<thread id=\"LINK\"><asynch_event id=\"lsr\"/></thread>\n" +
+                "<state id=\"IDLE\"><conditional id=\"tdl_a\"/><transition slot=\"0\" target=\"IDLE\"/></state>\n" +
+                "</state_machine>\n");
+            Run r = Run.Sellezo(Path.Combine(root, "src"), "alt.etpuSmXml");
+
+            Assert.Equal(0, r.ExitCode);
+            string auto = File.ReadAllText(Path.Combine(root, "src", "alt_auto.h"));
+            Assert.Contains("ETPU_VECTOR2(2,3,   x,  x, x, 0,  0, x, STOP), \\", auto);
+            Assert.Contains("ETPU_VECTOR3(1,4,5, x,  x, x, x,  x, x, INIT), \\", auto);
+            Assert.Contains("ETPU_VECTOR1(0,     1,  0, 0, 0,  x, x, LINK), \\", auto);
+        }
+
+        [Fact]
+        public void UndeclaredConditionalIsLeftOut()
+        {
+            string root = Layout("unk.etpuSmXml",
+                "<state_machine>\n" +
+                "<thread id=\"INIT\"><asynch_event id=\"hsr_1\"/></thread>\n" +
+                "<state id=\"IDLE\"><conditional id=\"tdl_a\"/><conditional id=\"NOT_DECLARED\"/><transition slot=\"0\" target=\"IDLE\"/></state>\n" +
+                "</state_machine>\n");
+            Run r = Run.Sellezo(Path.Combine(root, "src"), "unk.etpuSmXml");
+
+            Assert.Equal(0, r.ExitCode);
+            Assert.DoesNotContain("start_of_state_bits", File.ReadAllText(Path.Combine(root, "src", "unk_auto.h")));
+        }
+
+        [Fact]
+        public void JumpOnlyParentWithoutParentsStillNeedsTheWaitEntry()
+        {
+            string root = Layout("jmp.spd816SmXml",
+                "<state_machine>\n" +
+                "<state id=\"A\"><transition target=\"P1\" condition=\"start\"/><transition target=\"A\" condition=\"tc1\"/></state>\n" +
+                "<state id=\"P1\"><transition target=\"T\" condition=\"jump_state\"/></state>\n" +
+                "<state id=\"P2\"><transition target=\"T\" condition=\"jump_state\"/></state>\n" +
+                "<state id=\"T\"><transition target=\"A\" condition=\"cur1\"/><transition target=\"A\" condition=\"tc1\"/></state>\n" +
+                "</state_machine>\n",
+                "jmp.psc", "");
+            Run r = Run.Sellezo(Path.Combine(root, "src"), "jmp.spd816SmXml");
+
+            Assert.Equal(0, r.ExitCode);
+            string def = File.ReadAllText(Path.Combine(root, "src", "jmp_auto.def"));
+            Assert.Contains("#define AUTOGEN_T_STATE_EPILOGUE \\\n" +
+                "                    CREATE_WAIT_ENTRY A jr1 cur1 row1; \\\n" +
+                "                    CREATE_WAIT_ENTRY A jr1 tc1 row5; \\\n", def.Replace("\r", ""));
+        }
+
+        [Theory]
+        [InlineData("lsr.etpuSmXml",
+            "<thread id=\"INIT\"><asynch_event id=\"hsr_1\"/><asynch_event id=\"hsr_4\"/></thread>" +
+            "<thread id=\"LINK\"><asynch_event id=\"lsr\"/></thread>",
+            "SELLEZO ERROR [301]")]
+        [InlineData("six.spd816SmXml",
+            "<state id=\"IDLE\"><transition target=\"PEAK\" condition=\"start\"/></state>" +
+            "<state id=\"PEAK\"><transition target=\"IDLE\" condition=\"tc1\"/><transition target=\"IDLE\" condition=\"tc2\"/>" +
+            "<transition target=\"IDLE\" condition=\"tc3\"/><transition target=\"IDLE\" condition=\"tc4\"/>" +
+            "<transition target=\"IDLE\" condition=\"cur1\"/><transition target=\"IDLE\" condition=\"cur2\"/></state>",
+            "SELLEZO ERROR [300] file \"six.spd816SmXml\" state PEAK: the state has more than five transitions")]
+        [InlineData("typo.spd816SmXml",
+            "<state id=\"IDLE\"><transition target=\"PEEK\" condition=\"start\"/></state>" +
+            "<state id=\"PEAK\"><transition target=\"IDLE\" condition=\"tc1\"/></state>",
+            "SELLEZO ERROR [303]")]
+        public void MachineErrorsEndWithAnErrorCode(string source, string states, string message)
+        {
+            string root = Layout(source, "<state_machine>" + states + "</state_machine>", Path.ChangeExtension(source, "psc"), "");
+            Run r = Run.Sellezo(Path.Combine(root, "src"), source);
+
+            Assert.NotEqual(0, r.ExitCode);
+            Assert.Contains(message, r.Output);
+            Assert.Contains("did not compile", r.Output);
+        }
     }
 }

@@ -307,8 +307,6 @@ namespace DevTool {
 
          _ett   = EntryTableType.unassigned_entry_table;
          
-         bool   entryErrorDetected     = false;
-
          bool   entryErrorDetected_hsr_1_4_5 = false;
          bool   entryErrorDetected_hsr_2_3   = false;
          bool   entryErrorDetected_hsr_6_7   = false;
@@ -343,8 +341,6 @@ namespace DevTool {
                      {
                      if(entryErrorDetected_hsr_1_4_5 == true)
                         {
-                        entryErrorDetected = true;
-
                         if(_ett != EntryTableType.alternate_entry_table)
                            {
                            _ett = EntryTableType.standard_entry_table;
@@ -366,8 +362,6 @@ namespace DevTool {
                      {
                      if(entryErrorDetected_hsr_2_3 == true)
                         {
-                        entryErrorDetected = true;
-
                         if(_ett != EntryTableType.alternate_entry_table)
                            {
                            _ett = EntryTableType.standard_entry_table;
@@ -389,8 +383,6 @@ namespace DevTool {
                      {
                      if(entryErrorDetected_hsr_6_7 == true)
                         {
-                        entryErrorDetected = true;
-
                         if(_ett != EntryTableType.alternate_entry_table)
                            {
                            _ett = EntryTableType.standard_entry_table;
@@ -406,11 +398,6 @@ namespace DevTool {
 
                      entryErrorDetected_hsr_6_7 = true;
                      }
-                  }
-
-               if(entryErrorDetected == true)
-                  {
-                  break;
                   }
                }
             }
@@ -509,7 +496,7 @@ namespace DevTool {
                      if(ConditionalTest.IsHsrConditional(asyncEvent))
                         {
                         // state 0
-                        if(asyncEvent == Conditional.hsr_1 || asyncEvent == Conditional.hsr_4 || asyncEvent == Conditional.hsr_5)
+                        if(asyncEvent == Conditional.hsr_2 || asyncEvent == Conditional.hsr_3)
                            {
                            _entryTable[0] = state;
                            _entryTable[1] = state;
@@ -518,7 +505,7 @@ namespace DevTool {
                            }
 
                         // state 1
-                        else if(asyncEvent == Conditional.hsr_2 || asyncEvent == Conditional.hsr_3)
+                        else if(asyncEvent == Conditional.hsr_1 || asyncEvent == Conditional.hsr_4 || asyncEvent == Conditional.hsr_5)
                            {
                            _entryTable[4] = state;
                            }

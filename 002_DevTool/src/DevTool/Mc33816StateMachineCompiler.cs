@@ -202,6 +202,11 @@ namespace DevTool
             swtc._s = s;
 
             int numTrans = s._transitionList.Count;
+            if (numTrans > _rowMapping.GetLength(0))
+            {
+                Message.OutputMessage(MessageType.Error, 300, s._name, "the state has more than five transitions");
+                return PASSFAIL.FAIL;
+            }
 
             int transIdx = 0;
             int row;
@@ -357,7 +362,7 @@ namespace DevTool
                                             {
                                                 parentStatesToAdd.Add(ps2);
                                             }
-                                            if (parentStatesToAdd.Count != 0)
+                                            if (moreParentStates.Count != 0)
                                             {
                                                 parentStatesToRmv.Add(ps);
                                             }
@@ -424,6 +429,7 @@ namespace DevTool
             }
             catch
             {
+                Message.OutputMessage(MessageType.Error, 303, null, "unknown error encountered while writing the following file: " + _outputFileName.Read());
                 rtn = PASSFAIL.FAIL;
             }
 

@@ -169,8 +169,7 @@ namespace DevTool
         }
 
         /// <summary>
-        /// A name that is not in the list gives index -1, which maps to (Conditional)96 and not to
-        /// invalid. Callers compare the result only against Conditional.invalid.
+        /// A name that is not in the list gives Conditional.invalid.
         /// </summary>
         public Conditional GetConditionalFromName(string name)
         {
@@ -183,7 +182,7 @@ namespace DevTool
             {
                 return Conditional.invalid;
             }
-            return (Conditional)(97 + i);
+            return (i < 0) ? Conditional.invalid : (Conditional)(97 + i);
         }
 
         /// <summary>
@@ -262,9 +261,10 @@ namespace DevTool
         /// </summary>
         public void RestoreFromFile(FileName fileName)
         {
+            XmlReader reader = null;
             try
             {
-                XmlReader reader = new XmlTextReader(fileName.Read()) { XmlResolver = null };
+                reader = new XmlTextReader(fileName.Read()) { XmlResolver = null };
                 reader.MoveToContent();
                 float num;
                 string zoomAttrib;
@@ -580,11 +580,17 @@ namespace DevTool
                         }
                         break;
                 }
-                reader.Close();
             }
             catch (Exception exception)
             {
                 DalveBex.Message.OutputMessage(DalveBex.MessageType.Error, 200, null, "encountered an error reading source file '" + fileName.Read() + "' : " + exception.Message);
+            }
+            finally
+            {
+                if (reader != null)
+                {
+                    reader.Close();
+                }
             }
         }
 
@@ -609,16 +615,23 @@ namespace DevTool
                     // The first line of the fixup file is a header and is skipped. Each later line
                     // must hold at least three comma-separated fields, with an integer start line
                     // in field 1 and a line count in field 2. A short or non-numeric line throws,
-                    // and nothing here catches it.
+                    // and nothing here catches it; the file is closed all the same.
                     fixupReader.ReadLine();
                     List<int> startLines = new List<int>();
                     List<int> lineCounts = new List<int>();
                     string line;
-                    while ((line = fixupReader.ReadLine()) != null)
+                    try
                     {
-                        string[] fields = line.Split(new char[] { ',' });
-                        startLines.Add(int.Parse(fields[1]));
-                        lineCounts.Add(int.Parse(fields[2]));
+                        while ((line = fixupReader.ReadLine()) != null)
+                        {
+                            string[] fields = line.Split(new char[] { ',' });
+                            startLines.Add(int.Parse(fields[1]));
+                            lineCounts.Add(int.Parse(fields[2]));
+                        }
+                    }
+                    finally
+                    {
+                        fixupReader.Close();
                     }
                     // The entries are walked in file order, so they must be sorted by start line.
                     // Each block of lineCounts[i] generated lines stands for one source line.
@@ -642,7 +655,6 @@ namespace DevTool
                         // generated line 20 becomes 16.
                         lineNum -= lineCounts[i] - 1;
                     }
-                    fixupReader.Close();
                     // Only the extension changes. The caller then sees the source file name
                     // together with the adjusted line.
                     fileName.MakeNewExtension(fileName, "Spd816SmSource");
