@@ -292,6 +292,7 @@ namespace Mc33816Asm
 						}
 						break;
 					case "include":
+						FileName includeFile = include.Success ? FindInclude(fileName, include.Groups[1].Value) : null;
 						if (!include.Success)
 						{
 							Gasket.Error("#include wants a file name in quotes", fileName, lineNum, ErrorCode.IllFormedInclude);
@@ -300,13 +301,13 @@ namespace Mc33816Asm
 						{
 							Gasket.Error("text after #include \"" + include.Groups[1].Value + "\"", fileName, lineNum, ErrorCode.BadPreProcTrailingText);
 						}
-						else if (FindInclude(fileName, include.Groups[1].Value) == null)
+						else if (includeFile == null)
 						{
 							Gasket.Error("Unable to find include file '" + include.Groups[1].Value + "'", fileName, lineNum, ErrorCode.IncludeFileNoExist);
 						}
 						else
 						{
-							Preprocess(FindInclude(fileName, include.Groups[1].Value), lines);
+							Preprocess(includeFile, lines);
 						}
 						break;
 					default:

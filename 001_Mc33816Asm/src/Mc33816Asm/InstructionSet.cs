@@ -41,7 +41,7 @@ namespace Mc33816Asm
 
 						foreach (XmlElement se in pe.SelectNodes("StringCombination"))
 						{
-							// StringCombination.GetVal parses the digits after the 0b
+							// kept as the digits after the 0b, as the -verb=9 listing shows them
 							string code = se.GetAttribute("code");
 							StringCombination stringCombination = new StringCombination(se.GetAttribute("name"), code.StartsWith("0b") ? code.Substring(2) : code,
 								se.GetAttribute("description"), se.GetAttribute("warning"), se.GetAttribute("duplicate") == "true");
